@@ -1,0 +1,12 @@
+namespace AdReporting
+{
+    using System;
+
+    /// <summary>
+    /// Event data carrying a single text value; Value may be null.
+    /// </summary>
+    internal class TextEventArgs : EventArgs
+    {
+        public string Value { get; set; }
+    }
+}
