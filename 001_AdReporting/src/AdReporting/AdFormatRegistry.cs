@@ -73,7 +73,7 @@ namespace AdReporting
             System.Reflection.PropertyInfo property;
             // The start index and the step are read from resource data, so the loop may visit only
             // some of the properties.
-            for (int index = ResourceData.ReadInt32(4); index < PropertyArrayLength.GetLength(properties); index += ResourceData.ReadInt32(8))
+            for (int index = ResourceData.ReadInt32(4); index < (int)PropertyArrayLength.GetLength(properties); index += ResourceData.ReadInt32(8))
             {
                 property = properties[index];
                 if (System.Enum.TryParse<GoogleAds.AdFormats>(property.Name, out adFormat))

@@ -47,6 +47,10 @@ namespace AdReporting
         {
             this.fetcher = fetcher ?? new CacheBypassHandler();
         }
+
+        protected internal AdLoaderBase(nuint dummy)
+        {
+        }
         #endregion
 
         #region Public methods
@@ -192,7 +196,7 @@ namespace AdReporting
                     ResourceStrings.ReadString(2809), ResourceStrings.ReadString(2832) + SdkInfo.Version)
                 .Replace(ResourceStrings.ReadString(2857), SessionIdentifier.GetSessionId())
                 .Replace(ResourceStrings.ReadString(2880), SessionIdentifier.NextSequence().ToString())
-                .Replace(ResourceStrings.ReadString(2903), AdServices.IdentificationService.UdID)
+                .Replace(ResourceStrings.ReadString(2903), AdServices.IdentificationService.ProductName)
                 .Replace(ResourceStrings.ReadString(2924), "");
 
             return noFillUrl;
@@ -233,7 +237,7 @@ namespace AdReporting
         protected virtual void ReadContent(T ad, HttpResponse response)
         {
             // Blocks on the read; the text is stored after one fixed replacement.
-            var content = response.Content.ReadAsStringAsync().Result;
+            var content = response.Content.ReadTextAsync().Result;
 
             var replaced = content.Replace(ResourceStrings.ReadString(2939), ResourceStrings.ReadString(2946));
             ad.Content = replaced;

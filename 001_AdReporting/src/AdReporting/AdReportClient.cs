@@ -38,9 +38,9 @@ namespace AdReporting
             HttpRequest request = new HttpRequest();
             request.Method = StringToken.Secondary;
             request.RequestUri = new Uri(ResourceStrings.ReadString(5951));
-            request.Headers.cf15c80461ff47494a6728353c7faeddd(ResourceStrings.ReadString(2507), ResourceStrings.ReadString(2730));
-            request.Headers.cf15c80461ff47494a6728353c7faeddd(ResourceStrings.ReadString(2520), ResourceStrings.ReadString(2730));
-            request.Headers.cf15c80461ff47494a6728353c7faeddd(ResourceStrings.ReadString(2545), body.Length.ToString());
+            request.Headers.Set(ResourceStrings.ReadString(2507), ResourceStrings.ReadString(2730));
+            request.Headers.Set(ResourceStrings.ReadString(2520), ResourceStrings.ReadString(2730));
+            request.Headers.Set(ResourceStrings.ReadString(2545), body.Length.ToString());
             byte[] bytes = Encoding.UTF8.GetBytes(body);
             MemoryStream bodyStream = new MemoryStream(bytes);
             request.Content = new StreamContent((Stream)bodyStream);

@@ -190,7 +190,7 @@ namespace AdReporting
             {
                 // Any failure here is logged at trace level and reported as false, letting the
                 // next source be tried.
-                identifier = InstanceProvider.Instance.HostDeviceId.ToString();
+                identifier = InstanceProvider.Instance.DeviceId.ToString();
                 result = true;
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace AdReporting
         {
             try
             {
-                var platformMetaData = InstanceProvider.Instance.PlatformMetadata();
+                var platformMetaData = InstanceProvider.Instance.GetDeviceName();
                 var xd = XElement.Parse(platformMetaData);
                 identifier = xd.Attribute("productType").Value;
                 return true;
@@ -270,9 +270,10 @@ namespace AdReporting
             {
                 if (anidObj != null)
                 {
-                    if (anidObj.ToString().Length >= anidMinLength)
+                    // An ANID reads "A=<32 hex digits>&E=...&W=...": the id follows the "A=" prefix.
+                    if (anidObj.ToString().Length >= anidMinLength + guidByteLength)
                     {
-                        identifier = anidObj.ToString().Substring(3, anidMinLength);
+                        identifier = anidObj.ToString().Substring(anidMinLength, guidByteLength);
                         return true;
                     }
                 }
@@ -290,7 +291,8 @@ namespace AdReporting
             object id;
             if (DeviceExtendedProperties.TryGetValue(deviceUniqueId, out id))
             {
-                uniqueDeviceId = id.ToString();
+                // The property is the device's id bytes, written as hex.
+                uniqueDeviceId = BitConverter.ToString((byte[])id).Replace("-", string.Empty);
                 return true;
             }
 

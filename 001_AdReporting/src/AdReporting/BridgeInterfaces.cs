@@ -20,6 +20,13 @@ namespace AdReporting {
     Ready,
     
     Failed,
+
+    // The results AdLoaderBase returns, under the states WebAdLoader routes them by.
+    Success = Idle,
+
+    NoFill = Ready,
+
+    NetworkError = Failed,
   }
   
   internal interface ILogger {
@@ -129,6 +136,13 @@ namespace AdReporting {
     Medium = 2,
     High = 3,
     Critical = 4,
+
+    // The ad events, in the order of IAdNotifier's events.
+    ReceivedAd = Lowest,
+    Received = Lowest,
+    ShowingOverlay = Medium,
+    DismissingOverlay = High,
+    LeavingApplication = Critical,
   }
 
   /// <summary>

@@ -32,6 +32,10 @@ namespace AdReporting
             this.setCancel = setCancel;
         }
 
+        protected internal CancellableUriEventArgs(nuint dummy)
+        {
+        }
+
         public Uri Uri { get; set; }
 
         public bool Cancel2

@@ -17,7 +17,7 @@ namespace AdReporting
         {
             var layout = "{0:HH:mm:ss}|{1}|{2}|{3}";
             
-            string message = String.Format(layout, logEvent.Level, logEvent.TimeStamp, logEvent.Name, logEvent.Message);
+            string message = String.Format(layout, logEvent.TimeStamp, logEvent.Level, logEvent.Name, logEvent.Message);
 
             // The exception message and stack trace are appended only when present, so plain
             // events stay on one line.

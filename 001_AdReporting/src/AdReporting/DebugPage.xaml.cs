@@ -33,6 +33,10 @@ namespace AdReporting
                                   new Binding("AdInformation") { Mode = BindingMode.OneWay });
         }
 
+        protected internal DebugPage(nuint dummy)
+        {
+        }
+
         public AdOverlayView ViewModel
         {
             get { return (AdOverlayView)DataContext; }

@@ -12,6 +12,10 @@ namespace AdReporting
         {
         }
 
+        protected internal DesignMode (nuint dummy)
+        {
+        }
+
         /// <summary>
         /// Returns true if the app is running in design mode inside of visual studio.
         /// </summary>

@@ -74,7 +74,7 @@ internal static class SdkInfo {
 /// Holds one ad reply. The constructor guarantees all four URL lists start non-null and empty, but
 /// the native setters can replace them with any handle's object, including null.
 /// </summary>
-internal abstract class AdResponse {
+internal class AdResponse {
     private AdRequest request;
     private IList<string> trackingUrls;
     private IList<string> impressionUrls;

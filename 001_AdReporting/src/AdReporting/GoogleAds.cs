@@ -161,7 +161,7 @@ namespace GoogleAds
         /// without range checking.
         /// </summary>
         public static unsafe Int64 SetErrorCodeAbi(Int64 instance, Int64* args) {
-            ((AdErrorEventArgs) GCHandledObjects.GCHandleToObject(instance)).ErrorCode = (AdErrorCode) *((Int32*) args);
+            ((AdErrorEventArgs) GCHandledObjects.GCHandleToObject(instance)).ErrorCode = (AdErrorCode) (*((Int32*) args));
             return -1;
             }
     }
@@ -421,7 +421,7 @@ namespace GoogleAds
         /// The gender arrives as a raw Int32 and is cast without validation.
         /// </summary>
         public static unsafe Int64 SetGenderAbi(Int64 instance, Int64* args) {
-            ((AdRequest) GCHandledObjects.GCHandleToObject(instance)).Gender = (UserGender) *((Int32*)args);
+            ((AdRequest) GCHandledObjects.GCHandleToObject(instance)).Gender = (UserGender) (*((Int32*)args));
             return -1;
             }
         /// <summary>

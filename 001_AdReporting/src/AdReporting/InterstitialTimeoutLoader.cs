@@ -24,6 +24,10 @@ namespace AdReporting
             base(fetcher)
         {
         }
+        protected internal InterstitialTimeoutLoader(nuint dummy) : base(dummy)
+        {
+        }
+
         #endregion
 
         #region Protected methods

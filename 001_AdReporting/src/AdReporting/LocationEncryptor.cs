@@ -30,6 +30,10 @@ namespace AdReporting
             this.location = location;
         }
 
+        protected internal LocationEncryptor(nuint dummy)
+        {
+        }
+
         /// <summary>Initializes static members of the <see cref="LocationEncryptor"/> class.</summary>
         static LocationEncryptor()
         {

@@ -30,5 +30,13 @@ namespace AdReporting
         public void Finish()
         {
         }
+
+        public NullTarget()
+        {
+        }
+
+        protected internal NullTarget(nuint dummy)
+        {
+        }
     }
 }

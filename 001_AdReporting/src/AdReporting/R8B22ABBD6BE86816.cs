@@ -709,9 +709,8 @@ namespace AdReporting
         
         public static unsafe long FrameToHandle(long instance, long* args)
         {
-            // AsPhoneFrame is not defined in this class. It must come from another part of this
-            // partial class.
-            return GCHandledObjects.ObjectToGCHandle(AsPhoneFrame(GCHandledObjects.GCHandleToObject(*args)));
+            // The cast is PhoneApplicationFrameBridge's.
+            return GCHandledObjects.ObjectToGCHandle(PhoneApplicationFrameBridge.AsPhoneFrame(GCHandledObjects.GCHandleToObject(*args)));
         }
     }
     
@@ -760,7 +759,7 @@ namespace AdReporting
         
         public static unsafe long FrameToHandleRelay(long instance, long* args)
         {
-            return GCHandledObjects.ObjectToGCHandle(AsPhoneFrame(GCHandledObjects.GCHandleToObject(*args)));
+            return GCHandledObjects.ObjectToGCHandle(PhoneApplicationFrameBridge.AsPhoneFrame(GCHandledObjects.GCHandleToObject(*args)));
         }
     }
     

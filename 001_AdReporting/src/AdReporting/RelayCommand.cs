@@ -24,6 +24,10 @@ namespace AdReporting
         {
             this.execute = execute;
         }
+
+        protected internal ActionCommand(nuint dummy)
+        {
+        }
         #endregion // Constructors
 
         #region ICommand Members
@@ -61,6 +65,10 @@ namespace AdReporting
         public ParameterActionCommand(Action<object> execute)
         {
             this.execute = execute;
+        }
+
+        protected internal ParameterActionCommand(nuint dummy)
+        {
         }
         #endregion // Constructors
 

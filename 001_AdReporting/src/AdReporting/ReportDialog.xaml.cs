@@ -38,6 +38,10 @@ namespace AdReporting
             closeButton.Click += CloseButtonOnClick;
         }
 
+        protected internal ReportDialog(nuint dummy)
+        {
+        }
+
         #endregion
 
         #region Functions

@@ -8,5 +8,13 @@ namespace AdReporting
     internal class SourceUriEventArgs : EventArgs
     {
         public Uri Uri { get; set; }
+
+        public SourceUriEventArgs()
+        {
+        }
+
+        protected internal SourceUriEventArgs(nuint dummy)
+        {
+        }
     }
 }

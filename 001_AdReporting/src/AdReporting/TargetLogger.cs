@@ -24,6 +24,10 @@ namespace AdReporting {
 			Name = name;
 		}
 
+		protected internal TargetLogger (nuint dummy)
+		{
+		}
+
 		public string Name { get { return name; } set { name = value; }}
 
 		public void LogTrace (string message, Exception exception = null)

@@ -8,5 +8,13 @@ namespace AdReporting
     internal class TargetUriEventArgs : EventArgs
     {
         public Uri Uri { get; set; }
+
+        public TargetUriEventArgs()
+        {
+        }
+
+        protected internal TargetUriEventArgs(nuint dummy)
+        {
+        }
     }
 }

@@ -8,5 +8,13 @@ namespace AdReporting
     internal class TextEventArgs : EventArgs
     {
         public string Value { get; set; }
+
+        public TextEventArgs()
+        {
+        }
+
+        protected internal TextEventArgs(nuint dummy)
+        {
+        }
     }
 }

@@ -8,5 +8,13 @@ namespace AdReporting
     internal class UriEventArgs : EventArgs
     {
         public Uri Uri { get; set; }
+
+        public UriEventArgs()
+        {
+        }
+
+        protected internal UriEventArgs(nuint dummy)
+        {
+        }
     }
 }

@@ -676,10 +676,10 @@ namespace AdReporting {
                 ad.Request = this.Owner.adRequest;
 
                 LoaderState result = await this.Owner.AdRequestHandler.LoadAsync(ad);
-                // This check comes before the switch. An Idle result that carries no-fill
+                // This check comes before the switch. A no-fill result that carries no-fill
                 // addresses beyond the count limit read from resource data pings those addresses
-                // and ends as no fill. It never reaches the web view.
-                if(result == LoaderState.Idle && ad.NoFillUrls.Count > ResourceData.ReadInt32(1609)) {
+                // and ends as no fill.
+                if(result == LoaderState.NoFill && ad.NoFillUrls.Count > ResourceData.ReadInt32(1609)) {
                     WebFetcher.FetchAll(ad.NoFillUrls);
                     UISyncContext.Post(this.Owner.OnNoFill);
                     return;

@@ -84,7 +84,7 @@ namespace AdReporting {
 
             var properties = new Dictionary<string, object>();
             for (int i = ResourceData.ReadInt32(520);
-                 i < StringArrayLengthBridge.GetLength(messageIdAndDetails);
+                 i < (int)StringArrayLengthBridge.GetLength(messageIdAndDetails);
                  i += ResourceData.ReadInt32(528)) {
                 properties[messageIdAndDetails[i]] = ResourceData.ReadInt32(524) != 0;
             }

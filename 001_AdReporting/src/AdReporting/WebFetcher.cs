@@ -24,9 +24,9 @@ namespace AdReporting
         /// </summary>
         public static int ParseIntHeader (HttpResponse response, string headerKey)
         {
-            // A missing header gives null, which TryParse rejects, so absent and non-numeric
+            // A missing header gives an empty string, which TryParse rejects, so absent and non-numeric
             // values both take the fallback below.
-            string result = response.Headers.GetValueOrDefault (headerKey);
+            string result = response.Headers.GetFirstValue (headerKey);
             int number;
             if (int.TryParse (result, out number)) {
                 return number;

@@ -12,6 +12,14 @@ namespace AdReporting
 {
     internal abstract class ContentReader
     {
+        protected ContentReader()
+        {
+        }
+
+        protected internal ContentReader(nuint dummy)
+        {
+        }
+
         protected abstract Task<Stream> OpenStreamAsync();
 
         /// <summary>
@@ -70,6 +78,14 @@ namespace AdReporting
         internal const string ContentLength = "Content-Length";
         internal const string ContentType = "Content-Type";
         internal const string Location = "Location";
+
+        public HttpHeaderCollection()
+        {
+        }
+
+        protected internal HttpHeaderCollection(nuint dummy)
+        {
+        }
 
         public new IList<string> this[string name]
         {

@@ -108,6 +108,10 @@ namespace GoogleAds
             ReceivedAd += OnReceivedAd;
         }
 
+        internal AdView(nuint dummy)
+        {
+        }
+
         /// <summary>
         /// Updates the view model's ad format when the Format property changes.
         /// </summary>
@@ -191,9 +195,9 @@ namespace GoogleAds
                                                 System.ComponentModel.PropertyChangedEventArgs
                                                     propertyChangedEventArgs)
         {
-            // Only a change to NativeAd starts a cross-fade. Every other view model property is
+            // Only a change to CurrentView starts a cross-fade. Every other view model property is
             // ignored here.
-            if (propertyChangedEventArgs.PropertyName != "NativeAd")
+            if (propertyChangedEventArgs.PropertyName != "CurrentView")
             {
                 return;
             }

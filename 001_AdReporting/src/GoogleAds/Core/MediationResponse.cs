@@ -16,6 +16,14 @@ namespace GoogleAds.Core
         public string QData { get; set; }
         [DataMember(Name = "settings")]
         public MediationSetting Settings { get; set; }
+
+        public MediationResponse()
+        {
+        }
+
+        protected internal MediationResponse(nuint dummy)
+        {
+        }
     }
 
     /// <summary>
@@ -30,5 +38,13 @@ namespace GoogleAds.Core
         public List<string> ImpressionUrls { get; set; }
         [DataMember(Name = "nofill_urls")]
         public List<string> NoFillUrls { get; set; }
+
+        public MediationSetting()
+        {
+        }
+
+        protected internal MediationSetting(nuint dummy)
+        {
+        }
     }
 }

@@ -90,6 +90,10 @@ public class DebugPanel : ContentControl
                        ResourceData.ReadInt32(928) != 0);
         }
 
+        internal DebugPanel(nuint dummy)
+        {
+        }
+
         internal AdResponse AdInformation
         {
             get { return (AdResponse) GetValue(AdInformationProperty); }

@@ -25,6 +25,10 @@ namespace GoogleAds.Logging {
 			TimeStamp = DateTimeOffset.UtcNow;
 		}
 
+		internal LogEventInfo (nuint dummy)
+		{
+		}
+
 		public string Name { get { return name; } private set { name = value; } }
 		public string Message { get { return message; } private set { message = value; } }
 		public Exception Exception { get { return exception; } private set { exception = value; } }

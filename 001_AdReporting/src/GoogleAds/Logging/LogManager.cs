@@ -23,6 +23,10 @@ namespace GoogleAds.Logging {
 			Target = new NullTarget ();
 		}
 
+		internal LogManager (nuint dummy)
+		{
+		}
+
 		public static ITarget Target { get { return target; } set { target = value; }}
 		public static LogLevel MinimumLogLevel { get { return minimumLogLevel; } set { minimumLogLevel = value; }}
 		public static bool IsStackTraceEnabled { get { return isStackTraceEnabled; } set { isStackTraceEnabled = value; }}

@@ -676,7 +676,7 @@ namespace UnityEngine.Internal.Types
 
         public override object CreateInstance()
         {
-            return new AdReporting.ObjectArrayLength(0u);
+            return new AdReporting.ObjectArrayLengthReader(0u);
         }
     }
 
@@ -924,7 +924,7 @@ namespace UnityEngine.Internal.Types
 
         public override object CreateInstance()
         {
-            return new AdReporting.EventArgsHandlerBridge(0u);
+            return new AdReporting.EventArgsHandlerBridge2(0u);
         }
     }
 
@@ -959,7 +959,7 @@ namespace UnityEngine.Internal.Types
     {
         public override object CreateInstance()
         {
-            return new AdReporting.AdViewTypeHandle(0u);
+            return new AdReporting.AdViewBridge(0u);
         }
     }
 

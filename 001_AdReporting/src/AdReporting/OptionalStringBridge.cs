@@ -1,0 +1,12 @@
+namespace AdReporting
+{
+  /// <summary>
+  /// Named only by a native factory; nothing else of it is used.
+  /// </summary>
+  internal sealed class OptionalStringBridge
+  {
+    internal OptionalStringBridge(nuint dummy)
+    {
+    }
+  }
+}
