@@ -176,12 +176,14 @@ namespace System.Windows
             {
                 return;
             }
-            if (width == reportedSize.Width && height == reportedSize.Height)
+            // The size the element is arranged at: the set size, as the element's own arrange rule gives it.
+            var arranged = ArrangeOverride(MeasureOverride(new Size(width, height)));
+            if (arranged.Width == reportedSize.Width && arranged.Height == reportedSize.Height)
             {
                 return;
             }
             var previous = reportedSize;
-            reportedSize = new Size(width, height);
+            reportedSize = arranged;
             SizeChanged?.Invoke(this, new SizeChangedEventArgs(previous, reportedSize));
         }
 
