@@ -76,10 +76,21 @@ namespace GameHost
                 }
                 // Lets the app's answer show before the next command is read.
                 Thread.Sleep(1500);
-                ui.Invoke(() => Console.WriteLine("host: page " + App.RootFrame.Content?.GetType().Name));
+                ui.Invoke(() => Console.WriteLine("host: " + State()));
             }
             service.Stop();
             return 0;
+        }
+
+        /// <summary>What the phone shows: the page, the banner on it, an open dialog.</summary>
+        private static string State()
+        {
+            var page = (DependencyObject)App.RootFrame.Content;
+            string state = "page " + page?.GetType().Name;
+            var banner = Descendants(page).OfType<GoogleAds.AdView>().FirstOrDefault();
+            if (banner != null)
+                state += ", banner " + banner.Visibility + " " + banner.VerticalAlignment;
+            return state + (OpenDialog() != null ? ", report dialog open" : "");
         }
 
         /// <summary>The user's tap on the link of the ad shown on the current page.</summary>
