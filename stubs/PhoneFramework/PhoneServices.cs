@@ -147,6 +147,12 @@ namespace Microsoft.Phone.Info
         {
             values[propertyName] = propertyValue;
         }
+
+        /// <summary>Host/test-facing: takes the value away again.</summary>
+        public static void RemoveValue(string propertyName)
+        {
+            values.TryRemove(propertyName, out _);
+        }
     }
 }
 
