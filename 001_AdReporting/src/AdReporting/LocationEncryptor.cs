@@ -85,7 +85,7 @@ namespace AdReporting
                     }
                 }
 
-                byte[] bytes = memoryStream.GetBuffer();
+                byte[] bytes = memoryStream.ToArray();
                 var output = new byte[aesManaged.IV.Length + bytes.Length];
                 // Output layout: the IV (16 bytes for AES) followed by the cipher bytes. A reader
                 // splits the two at the IV length.
