@@ -242,6 +242,7 @@ public class DebugPanel : ContentControl
             // The handler removes itself before deciding on cancel, so only the first back press
             // after the popup opens is intercepted; a later open subscribes again.
             page.BackKeyPress -= PageOnBackKeyPress;
+            ContractInfoPanel();
 
             cancelEventArgs.Cancel = ResourceData.ReadInt32(884) != 0;
         }
