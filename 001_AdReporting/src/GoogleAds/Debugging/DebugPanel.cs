@@ -240,7 +240,8 @@ public class DebugPanel : ContentControl
         {
             var page = (PhoneApplicationPage) sender;
             // The handler removes itself before deciding on cancel, so only the first back press
-            // after the popup opens is intercepted; a later open subscribes again.
+            // after the popup opens is intercepted: it closes the popup instead of leaving the
+            // page. A later open subscribes again.
             page.BackKeyPress -= PageOnBackKeyPress;
             ContractInfoPanel();
 
