@@ -389,8 +389,11 @@ namespace AdReporting {
             System.Windows.Application.LoadComponent(this, new System.Uri(ResourceStrings.ReadString(3225), (System.UriKind)ResourceData.ReadInt32(776)));
             browser = WebBrowserBridge.AsWebBrowser(base.FindName(ResourceStrings.ReadString(3322)));
         }
+        /// <summary>
+        /// Deletes a file of the temporary directory by its name, as GetFileNames gives it.
+        /// </summary>
         private static void DeleteFile(string fileName) {
-            storage.DeleteFile(fileName);
+            storage.DeleteFile(ResourceStrings.ReadString(3363) + fileName);
         }
         /// <summary>
         /// Copies the delegate to a local before invoking it, so a concurrent unsubscribe cannot
