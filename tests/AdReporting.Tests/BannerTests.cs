@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Windows.Controls;
 using AdServiceStandIn;
 using GoogleAds;
+using GoogleAds.Logging;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 using Windows.System;
@@ -121,6 +123,28 @@ namespace AdReporting.Tests
         }
 
         [Fact]
+        public void PingsThatGetNoAnswerOrHaveAMalformedUrlAreLoggedAsFailures()
+        {
+            Phone.Start();
+            var closed = new AdService(log: System.IO.TextWriter.Null);
+            closed.Start(0);
+            closed.Stop();
+            WebRequest.DefaultWebProxy = new WebProxy(closed.ProxyUri);
+            try
+            {
+                Phone.UI(() => WebFetcher.FetchAll(new[] { "http://ads.adservice.example/ping?event=unanswered", "no url" }));
+
+                Phone.WaitFor(() => TestLog.Target.Events.Count(e => e.Name == "WebFetcher" && e.Level == LogLevel.Fatal
+                                                                     && (e.Message.Contains("event=unanswered") || e.Message.Contains("'no url'"))) == 2,
+                              "both failures logged");
+            }
+            finally
+            {
+                Phone.UseProxy(Phone.Service.ProxyUri);
+            }
+        }
+
+        [Fact]
         public void RefreshRateHeaderReloadsTheAdAfterThatManySeconds()
         {
             var refreshing = new AdService(refreshRate: 1, log: System.IO.TextWriter.Null);
@@ -150,6 +174,21 @@ namespace AdReporting.Tests
             Assert.Contains(Phone.Hits("/creative"), h => h.Contains("ad_unit=size-banner") && h.Contains("format=320x50"));
             Assert.Contains(Phone.Hits("/creative"), h => h.Contains("ad_unit=size-smart") && h.Contains("format=320x50"));
             Assert.Contains(Phone.Hits("/creative"), h => h.Contains("ad_unit=size-given") && h.Contains("format=320x80"));
+
+            // A device whose culture writes a decimal comma: the narrower ad is scaled up by 1.25 all the same.
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            CultureInfo.DefaultThreadCurrentCulture = comma;
+            try
+            {
+                var narrow = Banner.Show("size-narrow", null, 450, 120);
+                narrow.WaitFor("ReceivedAd");
+                Assert.Contains("initial-scale=1.25, maximum-scale=1.25", Phone.UI(() => narrow.AdViews[0].SourceCode));
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = null;
+            }
         }
     }
 }

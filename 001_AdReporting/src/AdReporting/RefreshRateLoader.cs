@@ -74,9 +74,9 @@ namespace AdReporting
                 // convert to ceiling in steps of .25, ie .26 to .5, .6 to .75, etc.
                 var viewScale = Math.Ceiling(widthScale * 4) / 4;
                 // The scale is appended to two replacement strings, so any non-integer scale is
-                // written with a fractional part.
-                content = content.Replace(ResourceStrings.ReadString(3024), ResourceStrings.ReadString(3059) + viewScale)
-                                 .Replace(ResourceStrings.ReadString(3088), ResourceStrings.ReadString(3123) + viewScale);
+                // written with a fractional part, with a dot whatever the device's culture.
+                content = content.Replace(ResourceStrings.ReadString(3024), ResourceStrings.ReadString(3059) + viewScale.ToString(System.Globalization.CultureInfo.InvariantCulture))
+                                 .Replace(ResourceStrings.ReadString(3088), ResourceStrings.ReadString(3123) + viewScale.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 ad.Content = content;
             }
         }

@@ -46,17 +46,21 @@ namespace AdReporting
             CacheBypassHandler messageHandler = new CacheBypassHandler () {
                 AllowAutoRedirect = ResourceData.ReadInt32 (1965) != 0
             };
-            HttpRequest requestMessage = new HttpRequest () {
-                RequestUri = new Uri (url),
-                Method = StringToken.Primary
-            };
-            // Any exception from the request escapes this async void method rather than being
-            // returned to a caller.
-            HttpResponse response = await messageHandler.HandleAsync (requestMessage);
-            // Only a non-2xx status is logged; redirect handling depends on AllowAutoRedirect
-            // above.
-            if (!response.StatusCode.IsSuccess ()) {
-                logger.LogFatal (string.Format ("Ping to '{0}' failed with response {1}", url, response.StatusCode.ToString ()), ExceptionHolder.LastException);
+            try {
+                HttpRequest requestMessage = new HttpRequest () {
+                    RequestUri = new Uri (url),
+                    Method = StringToken.Primary
+                };
+                HttpResponse response = await messageHandler.HandleAsync (requestMessage);
+                // Only a non-2xx status is logged; redirect handling depends on AllowAutoRedirect
+                // above.
+                if (!response.StatusCode.IsSuccess ()) {
+                    logger.LogFatal (string.Format ("Ping to '{0}' failed with response {1}", url, response.StatusCode.ToString ()), ExceptionHolder.LastException);
+                }
+            } catch (Exception e) {
+                // A malformed url, or a request that gets no answer (no response), is logged here:
+                // an exception escaping this async void method would end the app.
+                logger.LogFatal (string.Format ("Ping to '{0}' failed", url), e);
             }
         }
 
