@@ -38,6 +38,7 @@ namespace AdReporting.Tests
                 ForceTesting = true
             };
             request.Extras["color"] = "blue";
+            request.Extras["motto"] = "\"go\"\n\\fast";
 
             var query = LoadAndReadAdRequest("targeting-all", request);
 
@@ -45,7 +46,7 @@ namespace AdReporting.Tests
             Assert.Equal("2", query["gender"]);
             Assert.Equal("space,racing", query["keywords"]);
             Assert.Equal("true", query["adtest"]);
-            Assert.Equal("{\"color\":\"blue\"}", query["extras"]);
+            Assert.Equal("{\"color\":\"blue\",\"motto\":\"\\\"go\\\"\\n\\\\fast\"}", query["extras"]);
             Assert.Matches("^CB4[A-Za-z0-9_-]+$", query["location"]);
             Assert.Equal("role: 6 producer: 24 historical_role: 1 historical_producer: 12 timestamp: 1000000 " +
                          "latlng < latitude_e7: 375000000 longitude_e7: -1222500000> radius: 12500", Decrypt(query["location"]));

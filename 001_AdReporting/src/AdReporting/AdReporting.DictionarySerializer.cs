@@ -60,9 +60,34 @@ namespace AdReporting
         protected virtual void SerializeString(StringBuilder builder, string value)
         {
             object[] arguments = new object[] {
-                value
+                Escape(value)
             };
             builder.AppendFormat(ResourceStrings.ReadString(5093), arguments);
+        }
+
+        /// <summary>
+        /// Escapes quotes, backslashes and control characters, so that a string or a key stays one
+        /// JSON string whatever text it holds.
+        /// </summary>
+        private static string Escape(string value)
+        {
+            StringBuilder escaped = new StringBuilder();
+            foreach (char character in value)
+            {
+                if (character == '"' || character == '\\')
+                {
+                    escaped.Append('\\').Append(character);
+                }
+                else if (character < ' ')
+                {
+                    escaped.AppendFormat(CultureInfo.InvariantCulture, "\\u{0:x4}", (int)character);
+                }
+                else
+                {
+                    escaped.Append(character);
+                }
+            }
+            return escaped.ToString();
         }
 
         protected virtual void SerializeArray(StringBuilder builder, object[] items)
@@ -167,7 +192,7 @@ namespace AdReporting
             {
                 written += 1;
                 object[] arguments = new object[] {
-                    entry.Key
+                    Escape(entry.Key)
                 };
                 builder.AppendFormat(ResourceStrings.ReadString(5116), arguments);
                 // Unlike object properties, null dictionary values are still written, through the
