@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection.Emit;
 using GoogleAds.Logging;
 using GoogleAds.Logging.Targets;
 using Xunit;
@@ -24,6 +25,28 @@ namespace AdReporting.Tests
             Assert.DoesNotContain(events, e => e.Level < LogLevel.Info);
             Assert.True(logged.HasStackTrace);
             Assert.Equal(nameof(SdkLoggersWriteToTheTargetFromTheMinimumLevelWithTheCallersFrame), logged.UserStackFrame.GetMethod().Name);
+        }
+
+        [Fact]
+        public void UserFrameIsTheFrameBelowTheLeadingSdkFramesWhateverFramesFollowOrLackATypeAbove()
+        {
+            var handler = new WebAppMessageHandler<RefreshingAdInformation>(null);
+
+            // Called back by the SDK: its frames stand below the caller's frame too.
+            EnumerableExtensions.ForEach(new[] { "gmsg://ads/log?string=called%20back" },
+                                         message => handler.DispatchMessage(null, new TextEventArgs { Value = message }));
+
+            var logged = Assert.Single(TestLog.Target.Events, e => e.Message == "called back");
+            Assert.Contains(nameof(UserFrameIsTheFrameBelowTheLeadingSdkFramesWhateverFramesFollowOrLackATypeAbove), logged.UserStackFrame.GetMethod().Name);
+
+            // A trace taken in a dynamic method, whose frame has no declaring type.
+            var method = new DynamicMethod("trace", typeof(StackTrace), Type.EmptyTypes, typeof(LoggingTests).Module);
+            var il = method.GetILGenerator();
+            il.Emit(OpCodes.Newobj, typeof(StackTrace).GetConstructor(Type.EmptyTypes));
+            il.Emit(OpCodes.Ret);
+            var logEvent = new LogEventInfo(LogLevel.Info, "dynamic", "traced", null);
+            logEvent.SetStackTrace((StackTrace)method.Invoke(null, null));
+            Assert.Equal(0, logEvent.UserStackFrameNumber);
         }
 
         [Fact]

@@ -61,8 +61,8 @@ namespace GoogleAds.Logging {
 		}
 
 		/// <summary>
-		/// Counts the frames whose declaring type lies in this assembly. If three logging frames
-		/// are found, the result is 3, which is the index of the first frame after them.
+		/// Counts the leading frames whose declaring type lies in this assembly. If the first three
+		/// frames are logging frames, the result is 3, which is the index of the first frame after them.
 		/// </summary>
 		int CalculateUserStackFrameNumber (StackTrace trace)
 		{
@@ -71,16 +71,17 @@ namespace GoogleAds.Logging {
 				var frame = StackTrace.GetFrame (i);
 				var method = frame.GetMethod ();
 				var assembly = method.DeclaringType != null ? method.DeclaringType.Assembly : null;
-				if (IsLoggingAssembly (assembly)) {
-					++count;
+				if (!IsLoggingAssembly (assembly)) {
+					break;
 				}
+				++count;
 			}
 			return count;
 		}
 
 		bool IsLoggingAssembly (Assembly assembly)
 		{
-			return assembly.Equals(typeof (LogEventInfo).Assembly);
+			return typeof (LogEventInfo).Assembly.Equals(assembly);
 		}
 	}
 }
