@@ -70,6 +70,10 @@ namespace AdReporting.Tests
             Call(AdRequest.SetForceTestingAbi, handle, 0x01L);
             Assert.True(request.ForceTesting);
 
+            // A view model made by its factory, raising a change before anyone listens.
+            long observable = GCHandledObjects.ObjectToGCHandle(new UnityTypeHandle1199().CreateInstance());
+            Call(ObservableBase.ProxyRaisePropertyChanged, observable, "AdInformation");
+
             long args = GCHandledObjects.ObjectToGCHandle(new AdErrorEventArgs());
             Call(AdErrorEventArgs.SetErrorCodeAbi, args, (0x7FFFFFFFL << 32) | (long)AdErrorCode.NoFill);
             Assert.Equal(AdErrorCode.NoFill, Result(AdErrorEventArgs.GetErrorCodeAbi(args, null)));

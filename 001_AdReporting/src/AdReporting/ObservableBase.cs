@@ -26,7 +26,7 @@ namespace AdReporting {
     
     /// <summary>
     /// Base for bindable objects: the handler field always holds at least a no-op delegate when
-    /// built with the public constructor, so raising the event needs no null check.
+    /// built with the public constructor.
     /// </summary>
     internal class ObservableBase : System.ComponentModel.INotifyPropertyChanged {
         
@@ -57,9 +57,10 @@ namespace AdReporting {
         }
         
         public void RaisePropertyChanged(string propertyName) {
-            // Calls the field directly; this relies on the no-op handler being present, so an
-            // instance built with the nuint constructor throws here while the field is still null.
-            propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            // An instance built with the nuint constructor has no handler until one is added.
+            if(propertyChanged != null) {
+                    propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
         }
         
         /// <summary>
@@ -95,8 +96,7 @@ namespace AdReporting {
         }
         
         /// <summary>
-        /// Bridge constructor: it leaves the handler field null, so only OnPropertyChanged is safe
-        /// to call until a subscriber is added.
+        /// Bridge constructor: it leaves the handler field null until a subscriber is added.
         /// </summary>
         protected internal ObservableBase(nuint dummy) {
         }
