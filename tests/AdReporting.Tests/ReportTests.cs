@@ -88,6 +88,19 @@ namespace AdReporting.Tests
         }
 
         [Fact]
+        public void FirstSwipeThatGoesBackPastItsStartAndOnAgainOpensTheDialog()
+        {
+            var banner = Banner.Show("first-swipe-unit", AdFormats.Banner);
+            banner.WaitFor("ReceivedAd");
+
+            Swipe(PanelOf(banner), 110, -10, 110);
+
+            var dialog = OpenDialog();
+            Assert.NotNull(dialog);
+            Press(dialog, "closeButton");
+        }
+
+        [Fact]
         public void CopyPutsTheDebugTextOnTheClipboardAndTheBackKeyClosesTheDialogNotThePage()
         {
             var interstitial = Interstitial.Load("copy-unit");

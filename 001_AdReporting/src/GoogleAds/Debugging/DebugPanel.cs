@@ -111,8 +111,9 @@ public class DebugPanel : ContentControl
             // The gesture origin anchors every threshold for this manipulation.
             _manipulationStartX = ea.ManipulationOrigin.X;
 
-            // Only the open threshold is derived from the start point here; the close threshold
-            // keeps whatever value the previous gesture left it with.
+            // Both thresholds are derived from the start point, so nothing is left from the
+            // previous gesture.
+            _manipulationCloseX = _manipulationStartX;
             _manipulationOpenX = _manipulationStartX + ResourceData.ReadDouble(796);
             _manipulationSlideConstraint = (PanelState) ResourceData.ReadInt32(804);
             _manipulationSlideDirection = (PanelState) ResourceData.ReadInt32(808);
@@ -234,6 +235,9 @@ public class DebugPanel : ContentControl
         private void ContractInfoPanel()
         {
             _infoPanel.IsOpen = ResourceData.ReadInt32(880) != 0;
+            // However the popup was closed, the page's back key is the page's own again.
+            var page = (PhoneApplicationPage) ((PhoneApplicationFrame) Application.Current.RootVisual).Content;
+            page.BackKeyPress -= PageOnBackKeyPress;
         }
 
         private void PageOnBackKeyPress(object sender, System.ComponentModel.CancelEventArgs cancelEventArgs)
