@@ -327,10 +327,12 @@ namespace AdReporting {
         }
 
         /// <summary>
-        /// Runs on every load completion, including navigations that did not come from LoadHtml.
+        /// Runs on every load completion, including navigations that did not come from LoadHtml,
+        /// which leave no temporary file to delete.
         /// </summary>
         private void DeleteTemporaryFileAfterLoad(object sender, System.Windows.Navigation.NavigationEventArgs e) {
-            storage.DeleteFile(temporaryFileName);
+            if (storage.FileExists(temporaryFileName))
+                storage.DeleteFile(temporaryFileName);
         }
 
         /// <summary>

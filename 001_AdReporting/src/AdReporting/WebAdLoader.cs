@@ -719,6 +719,7 @@ namespace AdReporting {
                 } catch(Exception ex) {
                     Logger.LogFatal(ResourceStrings.ReadString(5415), ex);
                     UISyncContext.Post(this.Owner.OnLoadFailed);
+                    return;
                 }
                 // Add the load complete event to the web view, so the script notifications can continue.
                 this.Owner.Browser.LoadCompleted += this.Owner.OnPageLoaded;
