@@ -39,7 +39,6 @@ namespace AdReporting
             // Runs after Banner, SmartBanner and Interstitial are assigned, so any property read
             // by reflection here already sees these values.
             LoadFormats();
-            return;
         }
         
         /// <summary>
@@ -83,7 +82,6 @@ namespace AdReporting
                     formats[adFormat] = AdFormatBridge.AsAdFormat(property.GetValue(UIContextHolder.cachedValue));
                 }
             }
-            return;
         }
         
         /// <summary>
@@ -188,9 +186,7 @@ namespace AdReporting
                     bannerHeight = ResourceData.ReadDouble(136);
                 }
             }
-            double width = size.Width;
-            double height = bannerHeight;
-            return new System.Windows.Size(width, height);
+            return new System.Windows.Size(size.Width, bannerHeight);
         }
         
         /// <summary>
@@ -281,7 +277,6 @@ namespace AdReporting
             
             public DisplaySizeCapture()
             {
-                return;
             }
             
             public System.Windows.Size ReturnCapturedSize(System.Windows.Size size)

@@ -18,14 +18,14 @@ namespace AdReporting
         public AdReportClient(IAsyncRequestHandler requestHandler = null)
         {
             this.serializer = new JsonSerializer();
-            IAsyncRequestHandler s = requestHandler;
+            IAsyncRequestHandler handler = requestHandler;
             // A null handler falls back to a CacheBypassHandler, so every report is sent rather
             // than served from a cache.
             if (requestHandler == null)
             {
-                s = new CacheBypassHandler();
+                handler = new CacheBypassHandler();
             }
-            this.requestHandler = s;
+            this.requestHandler = handler;
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace AdReporting
             request.Headers.Set(ResourceStrings.ReadString(2545), body.Length.ToString());
             byte[] bytes = Encoding.UTF8.GetBytes(body);
             MemoryStream bodyStream = new MemoryStream(bytes);
-            request.Content = new StreamContent((Stream)bodyStream);
+            request.Content = new StreamContent(bodyStream);
             try
             {
                 HttpResponse response = await this.requestHandler.HandleAsync(request);
@@ -71,8 +71,8 @@ namespace AdReporting
         /// </summary>
         public static unsafe long ReportAdBridge(long instance, long* args)
         {
-            AdReportClient _this = (AdReportClient)(object)WinRTBridge.GCHandledObjects.GCHandleToObject(instance);
-            _this.ReportAd((string)Marshal.PtrToStringUni(*(IntPtr*)(args + 0)));
+            AdReportClient _this = (AdReportClient)WinRTBridge.GCHandledObjects.GCHandleToObject(instance);
+            _this.ReportAd(Marshal.PtrToStringUni(*(IntPtr*)args));
             return -1;
         }
     }

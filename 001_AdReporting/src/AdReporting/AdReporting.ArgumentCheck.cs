@@ -102,7 +102,7 @@ namespace AdReporting
         public unsafe static long InvokeThrowIfNullWithName(long instance, long* args)
         {
             // args[1] points to a UTF-16 string used as the parameter name.
-            ThrowIfNull((object)WinRTBridge.GCHandledObjects.GCHandleToObject(*args), System.Runtime.InteropServices.Marshal.PtrToStringUni(*(IntPtr*)(args + 1)));
+            ThrowIfNull(WinRTBridge.GCHandledObjects.GCHandleToObject(*args), System.Runtime.InteropServices.Marshal.PtrToStringUni(*(IntPtr*)(args + 1)));
             return -1L;
         }
 

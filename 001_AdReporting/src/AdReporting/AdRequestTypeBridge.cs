@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetAdRequestTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) AdRequestTypeBridge.GetAdRequestTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(AdRequestTypeBridge.GetAdRequestTypeHandle());
     }
   }
 }

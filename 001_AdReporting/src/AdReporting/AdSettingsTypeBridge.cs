@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetAdSettingsTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) AdSettingsTypeBridge.GetAdSettingsTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(AdSettingsTypeBridge.GetAdSettingsTypeHandle());
     }
   }
 }

@@ -24,7 +24,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeCastToAdView(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) AdViewBridge.CastToAdView(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(AdViewBridge.CastToAdView(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -17,7 +17,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetAppStateTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) AppStateTypeBridge.GetAppStateTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(AppStateTypeBridge.GetAppStateTypeHandle());
     }
   }
 }

@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetBoolTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) BoolTypeBridge.GetBoolTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(BoolTypeBridge.GetBoolTypeHandle());
     }
   }
 }

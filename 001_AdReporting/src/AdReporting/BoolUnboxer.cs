@@ -21,7 +21,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeUnboxToBool(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) BoolUnboxer.UnboxToBool(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(BoolUnboxer.UnboxToBool(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

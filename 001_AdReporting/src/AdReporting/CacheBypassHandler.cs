@@ -36,25 +36,19 @@ namespace AdReporting
 		{
 			Dictionary<string, HeaderSetter> setters = new Dictionary<string, HeaderSetter>();
 			string acceptName = ResourceStrings.ReadString(2507);
-			bool noAcceptSetter = acceptSetter == null;
-			
-			if (noAcceptSetter)
+			if (acceptSetter == null)
 			{
 				acceptSetter = new HeaderSetter(SetAccept);
 			}
 			setters.Add(acceptName, acceptSetter);
 			string contentTypeName = ResourceStrings.ReadString(2520);
-			bool noContentTypeSetter = contentTypeSetter == null;
-			
-			if (noContentTypeSetter)
+			if (contentTypeSetter == null)
 			{
 				contentTypeSetter = new HeaderSetter(SetContentType);
 			}
 			setters.Add(contentTypeName, contentTypeSetter);
 			string contentLengthName = ResourceStrings.ReadString(2545);
-			bool noContentLengthSetter = contentLengthSetter == null;
-			
-			if (noContentLengthSetter)
+			if (contentLengthSetter == null)
 			{
 				contentLengthSetter = new HeaderSetter(SetContentLength);
 			}
@@ -79,31 +73,25 @@ namespace AdReporting
 		{
 			HeaderCopier headerCopier = new HeaderCopier();
 			headerCopier.request = webRequest;
-			string method = requestMessage.Method.ToString();
-			headerCopier.request.Method = method;
-			bool redirect = AllowAutoRedirect;
-			headerCopier.request.AllowAutoRedirect = redirect;
+			headerCopier.request.Method = requestMessage.Method.ToString();
+			headerCopier.request.AllowAutoRedirect = AllowAutoRedirect;
 			// Headers with a setter are applied first and removed from the request message, so the
 			// generic copy at the end skips them; this changes the caller's HttpRequest.
-			IEnumerator<KeyValuePair<string, HeaderSetter>> enumerator = ((IEnumerable<KeyValuePair<string, HeaderSetter>>)headerSetters).GetEnumerator();
+			IEnumerator<KeyValuePair<string, HeaderSetter>> enumerator = headerSetters.GetEnumerator();
 			
 			try
 			{
 				while (enumerator.MoveNext())
 				{
 					KeyValuePair<string, HeaderSetter> current = enumerator.Current;
-					bool hasHeader = requestMessage.Headers.ContainsKey(current.Key);
-					
-					if (hasHeader)
+					if (requestMessage.Headers.ContainsKey(current.Key))
 					{
 						HeaderSetter setter = current.Value;
-						HttpWebRequest target;
-						target = headerCopier.request;
 						// Only the first value is used for these headers; any further values are
 						// dropped.
 						string headerValue = requestMessage.Headers.GetFirstValue(current.Key);
-						setter.Invoke(target, headerValue);
-						bool removed = requestMessage.Headers.Remove(current.Key);
+						setter.Invoke(headerCopier.request, headerValue);
+						requestMessage.Headers.Remove(current.Key);
 					}
 				}
 			}
@@ -123,19 +111,14 @@ namespace AdReporting
 			ResponseCopier responseCopier = new ResponseCopier();
 			responseCopier.response = response;
 			responseCopier.result = result;
-			WebHeaderCollection headers = responseCopier.response.Headers;
-			string[] allKeys = headers.AllKeys;
 			// Each response header is copied as a single-value list holding the collection's
 			// combined value.
-			EnumerableExtensions.ForEach<string>(allKeys, new Action<string>(responseCopier.CopyResponseHeader));
-			Uri responseUri = responseCopier.response.ResponseUri;
-			responseCopier.result.ResponseUri = responseUri;
-			HttpStatusCode statusCode = responseCopier.response.StatusCode;
-			responseCopier.result.StatusCode = statusCode;
+			EnumerableExtensions.ForEach<string>(responseCopier.response.Headers.AllKeys, new Action<string>(responseCopier.CopyResponseHeader));
+			responseCopier.result.ResponseUri = responseCopier.response.ResponseUri;
+			responseCopier.result.StatusCode = responseCopier.response.StatusCode;
 			// The response stream is wrapped, not read, so the content stays tied to the open web
 			// response.
-			Stream responseStream = responseCopier.response.GetResponseStream();
-			responseCopier.result.Content = new StreamContent(responseStream);
+			responseCopier.result.Content = new StreamContent(responseCopier.response.GetResponseStream());
 		}
 
 		private static void SetAccept(HttpWebRequest request, string value)
@@ -177,8 +160,7 @@ namespace AdReporting
 		{
 			CacheBypassHandler handler = (CacheBypassHandler)GCHandledObjects.GCHandleToObject(instance);
 			// The returned task is handed back to native code as a new GC handle.
-			object task = handler.HandleAsync((HttpRequest)GCHandledObjects.GCHandleToObject(*args));
-			return GCHandledObjects.ObjectToGCHandle(task);
+			return GCHandledObjects.ObjectToGCHandle(handler.HandleAsync((HttpRequest)GCHandledObjects.GCHandleToObject(*args)));
 		}
 
 		public static unsafe long SetContentTypeHandle(long instance, long* args)
@@ -235,19 +217,13 @@ namespace AdReporting
 
 			public void CopyHeader(KeyValuePair<string, IList<string>> header)
 			{
-				WebHeaderCollection webHeaderCollection = request.Headers;
-				string key = header.Key;
-				IList<string> values = header.Value;
-				
 				if (valueJoiner == null)
 				{
 					valueJoiner = new Func<string, string, string>(JoinValues);
 				}
-				Func<string, string, string> joiner = valueJoiner;
 				// Aggregate with no seed throws on an empty value list, so each copied header
 				// needs at least one value; a single value is copied as is.
-				string joined = System.Linq.Enumerable.Aggregate<string>(values, joiner);
-				webHeaderCollection[key] = joined;
+				request.Headers[header.Key] = System.Linq.Enumerable.Aggregate<string>(header.Value, valueJoiner);
 			}
 
 			private static string JoinValues(string first, string second)
@@ -270,11 +246,9 @@ namespace AdReporting
 
 			public void CopyResponseHeader(string name)
 			{
-				HttpHeaderCollection headers = result.Headers;
-				string key = name;
 				List<string> list = new List<string>();
 				list.Add(response.Headers[name]);
-				headers.Add(key, (IList<string>)list);
+				result.Headers.Add(name, list);
 			}
 		}
 

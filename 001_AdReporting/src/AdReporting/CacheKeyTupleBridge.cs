@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToCacheKeyTuple(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) CacheKeyTupleBridge.CastToCacheKeyTuple(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(CacheKeyTupleBridge.CastToCacheKeyTuple(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

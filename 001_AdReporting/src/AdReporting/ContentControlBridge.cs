@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToContentControl(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ContentControlBridge.CastToContentControl(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(ContentControlBridge.CastToContentControl(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -18,7 +18,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToContentHost(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ContentHostBridge.CastToContentHost(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(ContentHostBridge.CastToContentHost(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -38,7 +38,7 @@ namespace AdReporting
             {
                 // The stream is disposed even when the copy fails; the null check covers an
                 // implementation that returns no stream.
-                if (stream != null) ((IDisposable) stream).Dispose();
+                if (stream != null) stream.Dispose();
             }
         }
 
@@ -54,7 +54,7 @@ namespace AdReporting
             }
             finally
             {
-                if (stream != null) ((IDisposable) stream).Dispose();
+                if (stream != null) stream.Dispose();
             }
 
             return memoryStream.ToArray();

@@ -11,7 +11,7 @@ namespace AdReporting
     /// </summary>
     internal static DateTimeOffset ToDateTimeOffset(DateTime value)
     {
-      return (DateTimeOffset) value;
+      return value;
     }
 
     internal DateTimeOffsetBridge(nuint dummy)
@@ -24,7 +24,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeToDateTimeOffset(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) DateTimeOffsetBridge.ToDateTimeOffset(*(DateTime*) *(nint*) args));
+      return GCHandledObjects.ObjectToGCHandle(DateTimeOffsetBridge.ToDateTimeOffset(*(DateTime*) *(nint*) args));
     }
   }
 }

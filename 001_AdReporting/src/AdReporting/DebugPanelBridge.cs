@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToDebugPanel(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) DebugPanelBridge.CastToDebugPanel(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(DebugPanelBridge.CastToDebugPanel(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetDebugPanelTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) DebugPanelTypeBridge.GetDebugPanelTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(DebugPanelTypeBridge.GetDebugPanelTypeHandle());
     }
   }
 }

@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToErrorEventHandler(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ErrorEventHandlerBridge.CastToErrorEventHandler(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(ErrorEventHandlerBridge.CastToErrorEventHandler(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

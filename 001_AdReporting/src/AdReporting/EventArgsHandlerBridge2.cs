@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToEventArgsHandler(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) EventArgsHandlerBridge2.CastToEventArgsHandler(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(EventArgsHandlerBridge2.CastToEventArgsHandler(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

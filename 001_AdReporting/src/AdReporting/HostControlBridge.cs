@@ -18,7 +18,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToHostControl(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) HostControlBridge.CastToHostControl(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(HostControlBridge.CastToHostControl(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

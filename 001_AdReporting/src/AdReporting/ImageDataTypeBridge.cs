@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetImageDataTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ImageDataTypeBridge.GetImageDataTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(ImageDataTypeBridge.GetImageDataTypeHandle());
     }
   }
 }

@@ -27,8 +27,7 @@ namespace AdReporting
 
 		public static unsafe long GetInstanceHandle(long instance, long* args)
 		{
-			long handle = WinRTBridge.GCHandledObjects.ObjectToGCHandle(Instance);
-			return handle;
+			return WinRTBridge.GCHandledObjects.ObjectToGCHandle(Instance);
 		}
 
 		public static unsafe long SetInstanceHandle(long instance, long* args)

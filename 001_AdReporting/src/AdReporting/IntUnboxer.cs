@@ -18,7 +18,7 @@ namespace AdReporting
 
     public static unsafe long InvokeUnboxToInt(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) IntUnboxer.UnboxToInt(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(IntUnboxer.UnboxToInt(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -201,7 +201,7 @@ namespace AdReporting
         }
 
         public static unsafe long InvokeOnNavigating(long instance, long* args) {
-            ((AdReporting.InterstitialAdWebClient)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnNavigating(((global::System.Object)WinRTBridge.GCHandledObjects.GCHandleToObject(*args)), ((AdReporting.CancellableUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1])));
+            ((AdReporting.InterstitialAdWebClient)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnNavigating(WinRTBridge.GCHandledObjects.GCHandleToObject(*args), ((AdReporting.CancellableUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1])));
             return -1;
         }
     }

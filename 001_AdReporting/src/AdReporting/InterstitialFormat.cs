@@ -9,7 +9,6 @@ namespace AdReporting
     {
         public InterstitialFormat()
         {
-            return;
         }
         
         public string Format
@@ -25,7 +24,6 @@ namespace AdReporting
         /// </summary>
         protected internal InterstitialFormat(System.UIntPtr dummy)
         {
-            return;
         }
         
         public static unsafe long GetInterstitialFormatNative(long instance, long* args)

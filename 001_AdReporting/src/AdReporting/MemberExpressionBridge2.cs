@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeTryCastToMemberExpression(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) MemberExpressionBridge2.TryCastToMemberExpression(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(MemberExpressionBridge2.TryCastToMemberExpression(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToNavigationEventHandler(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) NavigationEventHandlerBridge.CastToNavigationEventHandler(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(NavigationEventHandlerBridge.CastToNavigationEventHandler(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

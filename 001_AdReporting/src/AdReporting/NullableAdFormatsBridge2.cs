@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetNullableAdFormatsTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) NullableAdFormatsBridge2.GetNullableAdFormatsTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(NullableAdFormatsBridge2.GetNullableAdFormatsTypeHandle());
     }
   }
 }

@@ -21,7 +21,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeCreateObjectArray(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ObjectArrayBridge2.CreateObjectArray(*(int*) args));
+      return GCHandledObjects.ObjectToGCHandle(ObjectArrayBridge2.CreateObjectArray(*(int*) args));
     }
   }
 }

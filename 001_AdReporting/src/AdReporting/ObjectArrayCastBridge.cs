@@ -18,7 +18,7 @@ namespace AdReporting
 
     public static unsafe long InvokeTryCastToObjectArray(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ObjectArrayCastBridge.TryCastToObjectArray(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(ObjectArrayCastBridge.TryCastToObjectArray(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

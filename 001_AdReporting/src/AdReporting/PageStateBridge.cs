@@ -18,7 +18,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToPageState(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) PageStateBridge.CastToPageState(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(PageStateBridge.CastToPageState(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

@@ -20,7 +20,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToProgressEventHandler(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ProgressEventHandlerBridge2.CastToProgressEventHandler(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(ProgressEventHandlerBridge2.CastToProgressEventHandler(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

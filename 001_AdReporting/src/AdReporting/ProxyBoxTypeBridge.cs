@@ -22,7 +22,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeGetProxyBoxTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ProxyBoxTypeBridge.GetProxyBoxTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(ProxyBoxTypeBridge.GetProxyBoxTypeHandle());
     }
   }
 }

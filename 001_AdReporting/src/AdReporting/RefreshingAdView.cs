@@ -196,7 +196,7 @@ namespace AdReporting
                 (
                     WinRTBridge.GCHandledObjects.GCHandleToObject(instance)
                 )
-            ).OnPageLoaded((object)WinRTBridge.GCHandledObjects.GCHandleToObject(*args), (SourceUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
+            ).OnPageLoaded(WinRTBridge.GCHandledObjects.GCHandleToObject(*args), (SourceUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
             // Proxies for void members return -1.
             return -1;
         }
@@ -264,7 +264,7 @@ namespace AdReporting
                 (
                     WinRTBridge.GCHandledObjects.GCHandleToObject(instance)
                 )
-            ).OnRefreshTimerTick((object)WinRTBridge.GCHandledObjects.GCHandleToObject(*args), (object)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
+            ).OnRefreshTimerTick(WinRTBridge.GCHandledObjects.GCHandleToObject(*args), WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
             return -1;
         }
 
@@ -286,7 +286,7 @@ namespace AdReporting
                 (
                     WinRTBridge.GCHandledObjects.GCHandleToObject(instance)
                 )
-            ).OnNavigating((object)WinRTBridge.GCHandledObjects.GCHandleToObject(*args), (CancellableUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
+            ).OnNavigating(WinRTBridge.GCHandledObjects.GCHandleToObject(*args), (CancellableUriEventArgs)WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]));
             return -1;
         }
 

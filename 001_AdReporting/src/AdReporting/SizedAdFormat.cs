@@ -22,7 +22,6 @@ namespace AdReporting
             // Sets the postfix to a default, so Format never formats a null postfix unless a
             // caller sets one.
             this.postfix = ResourceStrings.ReadString(1);
-            return;
         }
         
         public string Postfix
@@ -98,7 +97,6 @@ namespace AdReporting
         /// </summary>
         protected internal SizedAdFormat(System.UIntPtr dummy)
         {
-            return;
         }
         
         /// <summary>
@@ -144,7 +142,7 @@ namespace AdReporting
         
         public static unsafe long SetPostfixNative(long instance, long* args)
         {
-            ((SizedAdFormat)(WinRTBridge.GCHandledObjects.GCHandleToObject(instance))).Postfix = System.Runtime.InteropServices.Marshal.PtrToStringUni(((nint)(*((nint*)args))));
+            ((SizedAdFormat)(WinRTBridge.GCHandledObjects.GCHandleToObject(instance))).Postfix = System.Runtime.InteropServices.Marshal.PtrToStringUni(*((nint*)args));
             // Reads a null-terminated UTF-16 string from the pointer that args points to. A zero
             // pointer gives a null postfix.
             return -1;

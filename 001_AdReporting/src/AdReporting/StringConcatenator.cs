@@ -23,7 +23,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeConcatStrings(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) StringConcatenator.ConcatStrings(Marshal.PtrToStringUni((IntPtr) (*args)), Marshal.PtrToStringUni(*(IntPtr*) (args + 1))));
+      return GCHandledObjects.ObjectToGCHandle(StringConcatenator.ConcatStrings(Marshal.PtrToStringUni((IntPtr) (*args)), Marshal.PtrToStringUni(*(IntPtr*) (args + 1))));
     }
   }
 }

@@ -22,7 +22,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeStringsEqual(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) StringEqualityComparer.StringsEqual(Marshal.PtrToStringUni((System.IntPtr) (*args)), Marshal.PtrToStringUni(*(System.IntPtr*) (args + 1))));
+      return GCHandledObjects.ObjectToGCHandle(StringEqualityComparer.StringsEqual(Marshal.PtrToStringUni((System.IntPtr) (*args)), Marshal.PtrToStringUni(*(System.IntPtr*) (args + 1))));
     }
   }
 }

@@ -19,7 +19,7 @@ namespace AdReporting
 
     public static unsafe long InvokeCastToTextBlock(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) TextBlockBridge.CastToTextBlock(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(TextBlockBridge.CastToTextBlock(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

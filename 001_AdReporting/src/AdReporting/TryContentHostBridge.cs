@@ -23,7 +23,7 @@ namespace AdReporting
     /// </summary>
     public static unsafe long InvokeTryCastToContentHost(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) TryContentHostBridge.TryCastToContentHost(GCHandledObjects.GCHandleToObject(*args)));
+      return GCHandledObjects.ObjectToGCHandle(TryContentHostBridge.TryCastToContentHost(GCHandledObjects.GCHandleToObject(*args)));
     }
   }
 }

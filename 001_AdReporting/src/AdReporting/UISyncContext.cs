@@ -118,7 +118,7 @@ namespace AdReporting
             closure.action = uiCode;
             // Send is routed through SendFunc<object> so that both the blocking path and context
             // setup live in one place. The wrapper's null return is discarded.
-            object result = SendFunc<object>(closure.InvokeAsObject);
+            SendFunc<object>(closure.InvokeAsObject);
         }
         
         /// <summary>
@@ -245,9 +245,9 @@ namespace AdReporting
         public override string ToString()
         {
             StringBuilder builder = new StringBuilder();
-            StringBuilder prefixResult = builder.Append(ResourceStrings.ReadString(5913));
-            StringBuilder headerResult = builder.Append((object)header);
-            StringBuilder suffixResult = builder.Append(ResourceStrings.ReadString(5946));
+            builder.Append(ResourceStrings.ReadString(5913));
+            builder.Append(header);
+            builder.Append(ResourceStrings.ReadString(5946));
             return builder.ToString();
         }
         
@@ -352,7 +352,7 @@ namespace AdReporting
             // Each argument is a pointer to a UTF-16, null-terminated string. The slots are 8
             // bytes apart: first at offset 0, second at 8, third at 16 and fourth at 24. A null
             // pointer yields null, which then concatenates as an empty string.
-            return GCHandledObjects.ObjectToGCHandle(ConcatStrings(Marshal.PtrToStringUni(((IntPtr)(*((IntPtr*)(args))))), Marshal.PtrToStringUni(((IntPtr)(*((IntPtr*)((byte*)(args) + 8))))), Marshal.PtrToStringUni(((IntPtr)(*((IntPtr*)((byte*)(args) + 16))))), Marshal.PtrToStringUni(((IntPtr)(*((IntPtr*)((byte*)(args) + 24)))))));
+            return GCHandledObjects.ObjectToGCHandle(ConcatStrings(Marshal.PtrToStringUni(*((IntPtr*)(args))), Marshal.PtrToStringUni(*((IntPtr*)((byte*)(args) + 8))), Marshal.PtrToStringUni(*((IntPtr*)((byte*)(args) + 16))), Marshal.PtrToStringUni(*((IntPtr*)((byte*)(args) + 24)))));
         }
     }
     
@@ -700,7 +700,7 @@ namespace AdReporting
         }
     }
     
-    internal sealed partial class PhoneFrameHandleBridge
+    internal sealed class PhoneFrameHandleBridge
     {
 
         internal PhoneFrameHandleBridge(System.UIntPtr dummy)
@@ -750,7 +750,7 @@ namespace AdReporting
         }
     }
     
-    internal sealed partial class PhoneFrameHandleRelay
+    internal sealed class PhoneFrameHandleRelay
     {
 
         internal PhoneFrameHandleRelay(System.UIntPtr dummy)

@@ -17,7 +17,7 @@ namespace AdReporting
 
     public static unsafe long InvokeGetViewModelTypeHandle(long instance, long* args)
     {
-      return GCHandledObjects.ObjectToGCHandle((object) ViewModelTypeBridge.GetViewModelTypeHandle());
+      return GCHandledObjects.ObjectToGCHandle(ViewModelTypeBridge.GetViewModelTypeHandle());
     }
   }
 }

@@ -132,7 +132,7 @@ namespace AdReporting {
                 // resource data. Any other slots keep what StringArrayFactory put in them.
                 string[] arguments = StringArrayFactory.CreateArray(ResourceData.ReadInt32(332));
                 arguments[ResourceData.ReadInt32(336)] = this.Encoder.Serialize(requestItems);
-                string result = browser.InvokeScript(script, arguments);
+                browser.InvokeScript(script, arguments);
             } catch(Exception ex) {
                 Logger.LogFatal(ResourceStrings.ReadString(397), ex);
                 UISyncContext.Post(this.OnLoadFailed);
@@ -154,7 +154,7 @@ namespace AdReporting {
             // outcomes reach OnLoadTaskFaulted. Because Task.Run takes a Func<Task>, it unwraps
             // the inner task, so an exception thrown after the await in LoadAsync also shows on
             // the continued task.
-            Task task = Task.Run(new Func<Task>(context.LoadAsync)).ContinueWith(new Action<Task>(this.OnLoadTaskFaulted), (TaskContinuationOptions)ResourceData.ReadInt32(340));
+            Task.Run(new Func<Task>(context.LoadAsync)).ContinueWith(new Action<Task>(this.OnLoadTaskFaulted), (TaskContinuationOptions)ResourceData.ReadInt32(340));
         }
 
         /// <summary>
@@ -277,7 +277,7 @@ namespace AdReporting {
             Microsoft.Phone.Controls.PhoneApplicationFrame frame = PhoneApplicationFrameBridge.AsPhoneFrame(System.Windows.Application.Current.RootVisual);
             // Both the address format and the UriKind come from resource data. The Frame's
             // Navigate result is not checked.
-            bool navigated = frame.Navigate(new System.Uri(string.Format(ResourceStrings.ReadString(943), ResourceStrings.ReadString(1038), key), (System.UriKind)ResourceData.ReadInt32(412)));
+            frame.Navigate(new System.Uri(string.Format(ResourceStrings.ReadString(943), ResourceStrings.ReadString(1038), key), (System.UriKind)ResourceData.ReadInt32(412)));
         }
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace AdReporting {
 
             // Launch an external browser for the ad click through.
             Microsoft.Phone.Shell.PhoneApplicationService.Current.Activated += OnAppActivated;
-            Windows.Foundation.IAsyncOperation<bool> launch = Windows.System.Launcher.LaunchUriAsync(uri);
+            Windows.System.Launcher.LaunchUriAsync(uri);
         }
 
         private void OnAppActivated(object sender, Microsoft.Phone.Shell.ActivatedEventArgs e) {

@@ -94,7 +94,7 @@ namespace AdReporting {
                 string[] args = StringArrayFactory.CreateArray(ResourceData.ReadInt32(532));
                 args[ResourceData.ReadInt32(536)] = ResourceStrings.ReadString(1726);
                 args[ResourceData.ReadInt32(540)] = new JsonSerializer().Serialize(properties);
-                string ignored = sourceWebview.InvokeScript(function, args);
+                sourceWebview.InvokeScript(function, args);
             } catch (Exception e) {
                 WebAppMessageHandler<TResponse>.logger.LogFatal(ResourceStrings.ReadString(1755), e);
             }

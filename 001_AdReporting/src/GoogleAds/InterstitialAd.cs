@@ -296,27 +296,27 @@ namespace GoogleAds {
         /// are the sender and event-args handles.
         /// </summary>
         public unsafe static long InvokeIgnoreDismissingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd.IgnoreDismissingOverlay(((object)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd.IgnoreDismissingOverlay(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
         public unsafe static long InvokeIgnoreFailedToReceiveAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd.IgnoreFailedToReceiveAd(((object)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::GoogleAds.AdErrorEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd.IgnoreFailedToReceiveAd(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]), ((global::GoogleAds.AdErrorEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
         public unsafe static long InvokeIgnoreReceivedAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd.IgnoreReceivedAd(((object)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd.IgnoreReceivedAd(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
         public unsafe static long InvokeIgnoreShowingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd.IgnoreShowingOverlay(((object)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd.IgnoreShowingOverlay(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
         public unsafe static long InvokeIgnoreLeavingApplication(long instance, long* args) {
-            global::GoogleAds.InterstitialAd.IgnoreLeavingApplication(((object)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd.IgnoreLeavingApplication(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]), ((global::GoogleAds.AdEventArgs)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
@@ -328,7 +328,7 @@ namespace GoogleAds {
             global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
             // The bridge passes enum values as raw integers, so an out-of-range Priority still
             // reaches RaiseAdEvent and lands on the failure branch.
-            instance2.RaiseAdEvent(((global::AdReporting.Priority)(((int)(*((int*)(&args[0])))))), ((global::GoogleAds.AdErrorCode)(((int)(*((int*)(&args[1])))))));
+            instance2.RaiseAdEvent(((global::AdReporting.Priority)(*((int*)(&args[0])))), ((global::GoogleAds.AdErrorCode)(*((int*)(&args[1])))));
             return -1;
         }
         

@@ -57,16 +57,15 @@ namespace GoogleAds.Logging {
 			var namedType = new NamedType ();
 			namedType.Name = name;
 			namedType.Type = type;
-			var key = namedType;
 			ILogger logger;
-			var found = loggers.TryGetValue (key, out logger);
+			var found = loggers.TryGetValue (namedType, out logger);
 			if (found) {
 				return logger;
 			}
 			// The logger takes a snapshot of the current global settings and is then cached for
 			// reuse.
 			logger = new TargetLogger (name, Target, MinimumLogLevel, IsStackTraceEnabled);
-			loggers [key] = logger;
+			loggers [namedType] = logger;
 			return logger;
 		}
 		internal static void Shutdown ()

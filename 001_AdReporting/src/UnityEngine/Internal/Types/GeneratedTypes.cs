@@ -120,7 +120,7 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long GetFormat(long instance, long* args)
             {
-                return WinRTBridge.GCHandledObjects.ObjectToGCHandle((object) ((global::GoogleAds.IAdFormat) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Format);
+                return WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::GoogleAds.IAdFormat) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Format);
             }
         }
         public sealed class AdNotifierProxy : UnityEngine.Internal.InstanceFactoryBase
@@ -132,7 +132,7 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long AddDismissingOverlayHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).DismissingOverlay += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).DismissingOverlay += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 // -1 is the return value for members with no result, so the native side must not
                 // treat it as an object handle.
                 return -1L;
@@ -143,22 +143,22 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long AddFailedToReceiveAdHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).FailedToReceiveAd += (System.EventHandler<global::GoogleAds.AdErrorEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).FailedToReceiveAd += (System.EventHandler<global::GoogleAds.AdErrorEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long AddLeavingApplicationHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).LeavingApplication += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).LeavingApplication += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long AddReceivedAdHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ReceivedAd += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ReceivedAd += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long AddShowingOverlayHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ShowingOverlay += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ShowingOverlay += (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             /// <summary>
@@ -168,27 +168,27 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long RemoveDismissingOverlayHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).DismissingOverlay -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).DismissingOverlay -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long RemoveFailedToReceiveAdHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).FailedToReceiveAd -= (System.EventHandler<global::GoogleAds.AdErrorEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).FailedToReceiveAd -= (System.EventHandler<global::GoogleAds.AdErrorEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long RemoveLeavingApplicationHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).LeavingApplication -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).LeavingApplication -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long RemoveReceivedAdHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ReceivedAd -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ReceivedAd -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
             public static unsafe long RemoveShowingOverlayHandler(long instance, long* args)
             {
-                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ShowingOverlay -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args));
+                ((global::GoogleAds.IAdNotifier) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).ShowingOverlay -= (System.EventHandler<global::GoogleAds.AdEventArgs>) WinRTBridge.GCHandledObjects.GCHandleToObject(*args);
                 return -1L;
             }
         }
@@ -264,7 +264,7 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long GetIsInitialized(long instance, long* args)
             {
-                return WinRTBridge.GCHandledObjects.ObjectToGCHandle((object) ((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).IsInitialized);
+                return WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).IsInitialized);
             }
             /// <summary>
             /// A null Name yields whatever ObjectToGCHandle returns for null, so callers should be
@@ -272,7 +272,7 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long GetName(long instance, long* args)
             {
-                return WinRTBridge.GCHandledObjects.ObjectToGCHandle((object) ((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Name);
+                return WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Name);
             }
             public static unsafe long InvokeInitialize(long instance, long* args)
             {
@@ -295,7 +295,7 @@ namespace UnityEngine {
             /// </summary>
             public static unsafe long InvokeWrite(long instance, long* args)
             {
-                ((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Write((global::GoogleAds.Logging.LogEventInfo) WinRTBridge.GCHandledObjects.GCHandleToObject(*((long*) args)));
+                ((global::GoogleAds.Logging.Targets.ITarget) WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).Write((global::GoogleAds.Logging.LogEventInfo) WinRTBridge.GCHandledObjects.GCHandleToObject(*args));
                 return -1L;
             }
         }

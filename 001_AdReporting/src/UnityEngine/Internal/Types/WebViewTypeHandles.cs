@@ -28,11 +28,11 @@ return -1L;}public static unsafe global::System.Int64 NavigateToUri(global::Syst
 // For InvokeScript, args[0] is the script name as a UTF-16 pointer and args[1] is a handle to a
 // pinned string array of its arguments. The result comes back as a new handle.
 return -1L;}public static unsafe global::System.Int64 InvokeScript(global::System.Int64 instance, global::System.Int64* args)
-{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle((object)((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).InvokeScript(global::System.Runtime.InteropServices.Marshal.PtrToStringUni(*(global::System.IntPtr*)args), (string[])global::WinRTBridge.GCHandledObjects.GCHandleToPinnedArrayObject(args[1])));}public static unsafe global::System.Int64 GetAllowedScriptNotifyUris(global::System.Int64 instance, global::System.Int64* args)
-{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle((object)((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@AllowedScriptNotifyUris);}public static unsafe global::System.Int64 GetIsScrollDisabled(global::System.Int64 instance, global::System.Int64* args)
-{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle((object)((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@IsScrollDisabled);}public static unsafe global::System.Int64 GetSourceCode(global::System.Int64 instance, global::System.Int64* args)
-{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle((object)((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@SourceCode);}public static unsafe global::System.Int64 GetSourceUri(global::System.Int64 instance, global::System.Int64* args)
-{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle((object)((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@SourceUri);}public static unsafe global::System.Int64 RemoveLoadCompletedHandler(global::System.Int64 instance, global::System.Int64* args)
+{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).InvokeScript(global::System.Runtime.InteropServices.Marshal.PtrToStringUni(*(global::System.IntPtr*)args), (string[])global::WinRTBridge.GCHandledObjects.GCHandleToPinnedArrayObject(args[1])));}public static unsafe global::System.Int64 GetAllowedScriptNotifyUris(global::System.Int64 instance, global::System.Int64* args)
+{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@AllowedScriptNotifyUris);}public static unsafe global::System.Int64 GetIsScrollDisabled(global::System.Int64 instance, global::System.Int64* args)
+{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@IsScrollDisabled);}public static unsafe global::System.Int64 GetSourceCode(global::System.Int64 instance, global::System.Int64* args)
+{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@SourceCode);}public static unsafe global::System.Int64 GetSourceUri(global::System.Int64 instance, global::System.Int64* args)
+{return global::WinRTBridge.GCHandledObjects.ObjectToGCHandle(((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@SourceUri);}public static unsafe global::System.Int64 RemoveLoadCompletedHandler(global::System.Int64 instance, global::System.Int64* args)
 {((global::AdReporting.IWebView)global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).@LoadCompleted -= ((global::System.EventHandler<global::AdReporting.SourceUriEventArgs>)global::WinRTBridge.GCHandledObjects.GCHandleToObject(*args));
 // Detaching needs a handle to a delegate equal to the one that was attached.
 return -1L;}public static unsafe global::System.Int64 RemoveNavigatedHandler(global::System.Int64 instance, global::System.Int64* args)
@@ -61,7 +61,7 @@ return -1L;}}
 /// </summary>
 public sealed class UnityTypeHandle1233 : global::UnityEngine.Internal.InstanceFactoryBase
 {public override global::System.Object CreateInstance()
-{return new global::AdReporting.ReferencedTypeFourBridge((global::System.UInt32)(0u));}}
+{return new global::AdReporting.ReferencedTypeFourBridge(0u);}}
 public sealed class UnityTypeHandle1234 : global::UnityEngine.Internal.InstanceFactoryBase
 {public override global::System.Object CreateInstance()
 {return new global::AdReporting.ResourceStrings((global::System.UIntPtr)(0u));}}
@@ -70,5 +70,5 @@ public sealed class UnityTypeHandle1235 : global::UnityEngine.Internal.InstanceF
 {return new global::AdReporting.AdRequestEnricher((global::System.UIntPtr)(0u));}}
 public sealed class UnityTypeHandle1236 : global::UnityEngine.Internal.InstanceFactoryBase
 {public override global::System.Object CreateInstance()
-{return new global::AdReporting.ProgressEventHandlerBridge((global::System.UInt32)(0u));}}
+{return new global::AdReporting.ProgressEventHandlerBridge(0u);}}
 }
