@@ -142,13 +142,13 @@ namespace AdReporting
         /// <param name="response">Http response containing headers.</param>
         protected virtual void ApplyHeaders(T ad, HttpResponse response)
         {
-            var firstUrls = WebFetcher.GetHeaderValues(response, ResourceStrings.ReadString(2597));
-            var secondUrls = WebFetcher.GetHeaderValues(response, ResourceStrings.ReadString(2650));
+            var trackingUrls = WebFetcher.GetHeaderValues(response, ResourceStrings.ReadString(2597));
+            var impressionUrls = WebFetcher.GetHeaderValues(response, ResourceStrings.ReadString(2650));
 
             // The second header feeds ImpressionUrls and the first feeds TrackingUrls; swapping
             // these would misroute the pings.
-            CollectionExtensions.AddRange<string>(ad.ImpressionUrls, secondUrls);
-            CollectionExtensions.AddRange<string>(ad.TrackingUrls, firstUrls);
+            CollectionExtensions.AddRange<string>(ad.ImpressionUrls, impressionUrls);
+            CollectionExtensions.AddRange<string>(ad.TrackingUrls, trackingUrls);
 
             var debugInfo = response.Headers.GetFirstValue(ResourceStrings.ReadString(2691));
 
@@ -196,7 +196,7 @@ namespace AdReporting
                     ResourceStrings.ReadString(2809), ResourceStrings.ReadString(2832) + SdkInfo.Version)
                 .Replace(ResourceStrings.ReadString(2857), SessionIdentifier.GetSessionId())
                 .Replace(ResourceStrings.ReadString(2880), SessionIdentifier.NextSequence().ToString())
-                .Replace(ResourceStrings.ReadString(2903), AdServices.IdentificationService.ProductName)
+                .Replace(ResourceStrings.ReadString(2903), AdServices.IdentificationService.UdID)
                 .Replace(ResourceStrings.ReadString(2924), "");
 
             return noFillUrl;

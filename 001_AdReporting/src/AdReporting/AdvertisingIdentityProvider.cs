@@ -28,9 +28,9 @@ namespace AdReporting
         private static readonly ILogger logger = LogManager.GetLogger(typeof(AdvertisingIdentityProvider));
         private readonly IPathResolver pathResolver;
 
-        private string sdkVersion = "";
+        private string appId = "";
         private string uniqueId = "";
-        private string uniqueIdType = "";
+        private string installId = "";
 
         #endregion Fields
 
@@ -59,21 +59,21 @@ namespace AdReporting
         #region Properties
 
         /// <summary>Gets the hashed unique id</summary>
-        public string ProductName
+        public string UdID
         {
             get { return this.uniqueId; }
         }
 
         /// <summary>Gets the stored application id</summary>
-        public string ProductDescription
+        public string InstallId
         {
-            get { return this.uniqueIdType; }
+            get { return this.installId; }
         }
 
         /// <summary>Gets the advertising id</summary>
-        public string ProductVersion
+        public string AppId
         {
-            get { return this.sdkVersion; }
+            get { return this.appId; }
         }
 
         #endregion Properties
@@ -95,10 +95,9 @@ namespace AdReporting
                 this.uniqueId = this.pathResolver.ResolvePath(getUniqueId, platform);
             }
 
-            // The property names do not match their contents. ProductVersion returns the host or
-            // package id, and ProductDescription returns the per-install GUID.
-            this.sdkVersion = this.ResolveAdvertisingId();
-            this.uniqueIdType = this.ResolveDeviceId();
+            // AppId is the host or package id, and InstallId the per-install GUID.
+            this.appId = this.ResolveAdvertisingId();
+            this.installId = this.ResolveDeviceId();
 
             return this;
         }

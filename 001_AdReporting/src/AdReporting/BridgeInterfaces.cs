@@ -93,15 +93,15 @@ namespace AdReporting {
   
   internal interface IProductInfo {
     
-    string ProductName {
+    string UdID {
       get;
     }
     
-    string ProductVersion {
+    string AppId {
       get;
     }
     
-    string ProductDescription {
+    string InstallId {
       get;
     }
     
@@ -139,7 +139,6 @@ namespace AdReporting {
 
     // The ad events, in the order of IAdNotifier's events.
     ReceivedAd = Lowest,
-    Received = Lowest,
     ShowingOverlay = Medium,
     DismissingOverlay = High,
     LeavingApplication = Critical,

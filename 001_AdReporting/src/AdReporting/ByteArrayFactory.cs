@@ -5,9 +5,9 @@ namespace AdReporting
     /// <summary>
     /// A negative length throws OverflowException.
     /// </summary>
-    internal static byte[] CreateByteArray(int value)
+    internal static byte[] CreateByteArray(int length)
     {
-      return new byte[value];
+      return new byte[length];
     }
 
     internal ByteArrayFactory(nuint dummy)

@@ -3,7 +3,7 @@ using System;
 namespace AdReporting
 {
     /// <summary>
-    /// Event data for a navigation to Uri that a handler may cancel by setting Cancel2.
+    /// Event data for a navigation to Uri that a handler may cancel by setting Cancel.
     /// </summary>
     internal class CancellableUriEventArgs : EventArgs
     {
@@ -23,7 +23,7 @@ namespace AdReporting
         }
 
         /// <summary>
-        /// Routes the cancel flag through the given delegates, so setting Cancel2 writes straight
+        /// Routes the cancel flag through the given delegates, so setting Cancel writes straight
         /// to the caller's own state.
         /// </summary>
         public CancellableUriEventArgs(Func<bool> getCancel, Action<bool> setCancel)
@@ -38,7 +38,7 @@ namespace AdReporting
 
         public Uri Uri { get; set; }
 
-        public bool Cancel2
+        public bool Cancel
         {
             get { return getCancel(); }
             set { setCancel(value); }

@@ -36,11 +36,11 @@ internal static class SdkInfo {
             // the highest index throws IndexOutOfRangeException rather than falling back.
             var separators = CharArrayFactory.CreateCharArray(ResourceData.ReadInt32(296));
             separators[ResourceData.ReadInt32(300)] = (char)ResourceData.ReadInt32(304);
-            var version = assemblyVersion.Split(separators);
+            var versionParts = assemblyVersion.Split(separators);
             return string.Format(ResourceStrings.ReadString(301),
-                version[ResourceData.ReadInt32(308)],
-                version[ResourceData.ReadInt32(312)],
-                version[ResourceData.ReadInt32(316)]);
+                versionParts[ResourceData.ReadInt32(308)],
+                versionParts[ResourceData.ReadInt32(312)],
+                versionParts[ResourceData.ReadInt32(316)]);
         }
 
         // Reached only when the assembly carries no AssemblyFileVersionAttribute; the fallback

@@ -17,17 +17,17 @@ namespace AdReporting
 
         #region Fields
 
-        private readonly IGeocoordinateFormatter location;
+        private readonly IGeocoordinateFormatter formatter;
 
         #endregion Fields
 
         #region Constructors
 
         /// <summary>Initializes a new instance of the <see cref="LocationEncryptor"/> class.</summary>
-        /// <param name="location">The formatter of the device location.</param>
-        public LocationEncryptor(IGeocoordinateFormatter location)
+        /// <param name="formatter">The formatter of the device location.</param>
+        public LocationEncryptor(IGeocoordinateFormatter formatter)
         {
-            this.location = location;
+            this.formatter = formatter;
         }
 
         protected internal LocationEncryptor(nuint dummy)
@@ -51,8 +51,8 @@ namespace AdReporting
         /// <returns>The encrypted location of the device.</returns>
         public string FormatCoordinate(Geocoordinate location)
         {
-            string getLocation = this.location.FormatCoordinate(location);
-            string encryptedLocation = this.Encrypt(getLocation);
+            string formattedLocation = this.formatter.FormatCoordinate(location);
+            string encryptedLocation = this.Encrypt(formattedLocation);
             // The fixed prefix is prepended to the encoded ciphertext. Anything that reads the
             // value must strip it before decoding.
             return string.Format("CB4{0}", encryptedLocation);
@@ -96,8 +96,8 @@ namespace AdReporting
                 // This converts to the URL-safe Base64 alphabet and drops the padding so the value
                 // fits in a query string. For example, 3 bytes give 4 characters with no "=", and
                 // 4 bytes give "xxxxxx" instead of "xxxxxx==".
-                var t = encoded.Replace('+', '-').Replace('/', '_');
-                var res = t.TrimEnd('=');
+                var urlSafe = encoded.Replace('+', '-').Replace('/', '_');
+                var res = urlSafe.TrimEnd('=');
 
                 return res;
             }

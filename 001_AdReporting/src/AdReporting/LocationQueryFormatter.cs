@@ -24,7 +24,7 @@ namespace AdReporting
         {
             // The field values are fixed constants. Only the timestamp, coordinates and radius
             // vary per call.
-            const string LocationFromat = @"role: 6 producer: 24 historical_role: 1 historical_producer: 12 timestamp: {0} latlng < latitude_e7: {1} longitude_e7: {2}> radius: {3}";
+            const string LocationFormat = @"role: 6 producer: 24 historical_role: 1 historical_producer: 12 timestamp: {0} latlng < latitude_e7: {1} longitude_e7: {2}> radius: {3}";
             long utc_epoch_milliseconds;
 
             var timestamp = location.Timestamp;
@@ -34,14 +34,14 @@ namespace AdReporting
             utc_epoch_milliseconds = (timeSpan.Ticks / TimeSpan.TicksPerMillisecond);
             // Whole milliseconds times 1000, so the value is in microseconds but the last three
             // digits are always 0. For example, 1000 ms becomes 1000000.
-            var t = utc_epoch_milliseconds * 1000; // microseconds
+            var microseconds = utc_epoch_milliseconds * 1000;
 
             // Coordinates are scaled by 1e7 and truncated toward zero, for example 37.4219999
             // becomes 374219999 and -122.0840575 becomes -1220840575. Accuracy in metres times
             // 1000 becomes millimetres, for example 12.5 becomes 12500.
             string formattedString = string.Format(
-                LocationFromat,
-                t, //time stamp
+                LocationFormat,
+                microseconds, //time stamp
                 (long)(location.Latitude * 1e7), //Latitude
                 (long)(location.Longitude * 1e7), //Longitude
                 (long)(location.Accuracy * 1e3)); //Gps Accuracy

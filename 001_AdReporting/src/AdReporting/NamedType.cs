@@ -15,18 +15,18 @@ namespace AdReporting
 
         public override bool Equals(object obj)
         {
-            var y = obj as NamedType;
+            var other = obj as NamedType;
 
-            if (y == null)
+            if (other == null)
             {
                 return false;
             }
 
             // Two keys are equal only when both the type and the name match, with an ordinal
             // comparison of the name.
-            if (Type == y.Type)
+            if (Type == other.Type)
             {
-                return string.Equals(Name, y.Name);
+                return string.Equals(Name, other.Name);
             }
 
             return false;

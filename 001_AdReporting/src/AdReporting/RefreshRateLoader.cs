@@ -60,9 +60,9 @@ namespace AdReporting
             base.ReadContent(ad, response);
 
             var content = ad.Content;
-            var adSizes = (SizedAdFormat)ad.Request.Format;
+            var format = (SizedAdFormat)ad.Request.Format;
             // The width is taken from the size the format would request for its display size.
-            var size = adSizes.RequestSizeFunc(adSizes.DisplaySize);
+            var size = format.RequestSizeFunc(format.DisplaySize);
 
             // If the displayed ad is smaller than the viewport width,
             // scale the ad content up. 

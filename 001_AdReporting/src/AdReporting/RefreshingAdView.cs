@@ -137,7 +137,7 @@ namespace AdReporting
             {
                 // Whether the in-ad navigation is cancelled comes from resource data. The URL is
                 // opened externally either way.
-                e.Cancel2 = ResourceData.ReadInt32(504) != 0;
+                e.Cancel = ResourceData.ReadInt32(504) != 0;
                 OpenExternalUri(e.Uri);
             }
         }

@@ -144,12 +144,12 @@ namespace AdReporting
 
         public void DecorateRequest(AdRequest request, IDictionary<string, object> parameters)
         {
-            if (!string.IsNullOrEmpty(identification.ProductName))
-                parameters[RequestKeys.DeviceId] = identification.ProductName;
-            if (!string.IsNullOrEmpty(identification.ProductVersion))
-                parameters[RequestKeys.AppId] = identification.ProductVersion;
-            if (!string.IsNullOrEmpty(identification.ProductDescription))
-                parameters[RequestKeys.InstallId] = identification.ProductDescription;
+            if (!string.IsNullOrEmpty(identification.UdID))
+                parameters[RequestKeys.DeviceId] = identification.UdID;
+            if (!string.IsNullOrEmpty(identification.AppId))
+                parameters[RequestKeys.AppId] = identification.AppId;
+            if (!string.IsNullOrEmpty(identification.InstallId))
+                parameters[RequestKeys.InstallId] = identification.InstallId;
         }
 
         protected internal ContextualAdEnricher(nuint dummy)

@@ -298,7 +298,7 @@ namespace AdReporting {
             var presenter = FrameworkElementBridge.CastToFrameworkElement(System.Windows.Media.VisualTreeHelper.GetChild(innerBorder, ResourceData.ReadInt32(704)));
             var contentControl = ContentControlBridge.CastToContentControl(System.Windows.Media.VisualTreeHelper.GetChild(presenter, ResourceData.ReadInt32(708)));
             var grid = GridBridge.TryCastToGrid(contentControl.Content);
-            grid.ManipulationDelta += ManipulationDeltaSupress;
+            grid.ManipulationDelta += ManipulationDeltaSuppress;
             grid.ManipulationCompleted += ManipulationCompletedSuppress;
         }
         /// <summary>
@@ -315,7 +315,7 @@ namespace AdReporting {
         /// scrolling is disabled, so panning passes through normally unless IsScrollDisabled is
         /// set.
         /// </summary>
-        private void ManipulationDeltaSupress(object sender, System.Windows.Input.ManipulationDeltaEventArgs e) {
+        private void ManipulationDeltaSuppress(object sender, System.Windows.Input.ManipulationDeltaEventArgs e) {
             if (e.DeltaManipulation.Scale.X != ResourceData.ReadDouble(732) || e.DeltaManipulation.Scale.Y != ResourceData.ReadDouble(740)) {
                 e.Handled = ResourceData.ReadInt32(748) != 0;
             }
@@ -596,7 +596,7 @@ namespace AdReporting {
         }
         public static unsafe long DispatchManipulationDeltaSuppress(long instance, long* args) {
             var target = (ScriptBrowser)GCHandledObjects.GCHandleToObject(instance);
-            target.ManipulationDeltaSupress(GCHandledObjects.GCHandleToObject(*args), (ManipulationDeltaEventArgs)GCHandledObjects.GCHandleToObject(args[1]));
+            target.ManipulationDeltaSuppress(GCHandledObjects.GCHandleToObject(*args), (ManipulationDeltaEventArgs)GCHandledObjects.GCHandleToObject(args[1]));
             return -1;
         }
         public static unsafe long RemoveLoadCompletedHandler(long instance, long* args) {

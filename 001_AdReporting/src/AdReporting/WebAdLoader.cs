@@ -187,7 +187,7 @@ namespace AdReporting {
             this.SetStarted(ResourceData.ReadInt32(388) != 0);
         }
 
-        protected virtual void OnRenderFailed() {
+        protected virtual void OnAdRendered() {
             Logger.LogInfo(ResourceStrings.ReadString(726), ExceptionHolder.LastException);
             NotifyLoadResult((Priority)ResourceData.ReadInt32(392), (GoogleAds.AdErrorCode)ResourceData.ReadInt32(396));
             this.SetStarted(ResourceData.ReadInt32(400) != 0);
@@ -206,7 +206,7 @@ namespace AdReporting {
             // during the load are not dispatched.
             this.Browser.ScriptNotify += this.ScriptBridge.DispatchMessage;
 
-            UISyncContext.Post(this.OnRenderFailed);
+            UISyncContext.Post(this.OnAdRendered);
         }
 
         protected internal virtual void OnReady() {
@@ -398,7 +398,7 @@ namespace AdReporting {
 
         public static unsafe long NativeOnRenderFailed(long instance,long* args)
         {
-            ((WebAdLoader<RequestOptions>)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnRenderFailed();
+            ((WebAdLoader<RequestOptions>)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnAdRendered();
             return -1;
         }
 
@@ -553,7 +553,7 @@ namespace AdReporting {
 
         public static unsafe long NativeOnRenderFailedOther(long instance,long* args)
         {
-            ((WebAdLoader<RefreshingAdInformation>)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnRenderFailed();
+            ((WebAdLoader<RefreshingAdInformation>)WinRTBridge.GCHandledObjects.GCHandleToObject(instance)).OnAdRendered();
             return -1;
         }
 
@@ -685,19 +685,19 @@ namespace AdReporting {
                     return;
                 }
 
-                // Only Idle goes on to render the ad. Every other state, including any value that
+                // Only Success goes on to render the ad. Every other result, including any value that
                 // is not listed, ends in exactly one failure handler.
                 switch(result) {
-                    case LoaderState.Idle:
+                    case LoaderState.Success:
                         UISyncContext.Post(() => this.ContinueToBrowser(ad));
                         break;
                     case LoaderState.Loading:
                         UISyncContext.Post(this.Owner.OnInvalidResponse);
                         break;
-                    case LoaderState.Ready:
+                    case LoaderState.NoFill:
                         UISyncContext.Post(this.Owner.OnNoFill);
                         break;
-                    case LoaderState.Failed:
+                    case LoaderState.NetworkError:
                         UISyncContext.Post(this.Owner.OnNetworkError);
                         break;
                     default:

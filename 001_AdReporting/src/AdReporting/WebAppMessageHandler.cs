@@ -28,11 +28,11 @@ namespace AdReporting {
         private const string PARAM_GMSG_WEBAPP = "webapp";
         private const string PARAM_GMSG_WEBAPP_CALL = "call";
 
-        private readonly WebAdLoader<TResponse> adWebviewInternal;
+        private readonly WebAdLoader<TResponse> adLoader;
         private readonly Dictionary<string, MessageHandler> gmsgMap;
 
-        public WebAppMessageHandler(WebAdLoader<TResponse> adWebviewInternal) {
-            this.adWebviewInternal = adWebviewInternal;
+        public WebAppMessageHandler(WebAdLoader<TResponse> adLoader) {
+            this.adLoader = adLoader;
             var handlerMap = new Dictionary<string, MessageHandler>();
 
             handlerMap.Add(ResourceStrings.ReadString(2267), this.HandleAdLoadFailed);
@@ -44,7 +44,7 @@ namespace AdReporting {
             handlerMap.Add(ResourceStrings.ReadString(2411), this.HandleUnrecognized);
             handlerMap.Add(ResourceStrings.ReadString(2424), this.HandleFetchUrl);
             handlerMap.Add(ResourceStrings.ReadString(2445), this.HandleLogInfo);
-            handlerMap.Add(ResourceStrings.ReadString(2454), this.HandleOpenWebapp);
+            handlerMap.Add(ResourceStrings.ReadString(2454), this.HandleWebapp);
             handlerMap.Add(ResourceStrings.ReadString(2465), this.HandleUnrecognized);
             handlerMap.Add(ResourceStrings.ReadString(2478), this.HandleIgnored);
             this.gmsgMap = handlerMap;
@@ -117,7 +117,7 @@ namespace AdReporting {
                 reason = ResourceStrings.ReadString(1881);
             }
             WebAppMessageHandler<TResponse>.logger.LogFatal(reason, ExceptionHolder.LastException);
-            this.adWebviewInternal.NotifyLoadResult(
+            this.adLoader.NotifyLoadResult(
                 (Priority)ResourceData.ReadInt32(544),
                 (GoogleAds.AdErrorCode)ResourceData.ReadInt32(548));
         }
@@ -128,7 +128,7 @@ namespace AdReporting {
                 WebAppMessageHandler<TResponse>.logger.LogInfo(
                     string.Format(ResourceStrings.ReadString(1947), adRequest),
                     ExceptionHolder.LastException);
-                this.adWebviewInternal.LoadAdAsync(adRequest);
+                this.adLoader.LoadAdAsync(adRequest);
                 return;
             }
             WebAppMessageHandler<TResponse>.logger.LogFatal(
@@ -150,12 +150,12 @@ namespace AdReporting {
         /// <summary>
         /// Routes "webapp" messages to the matching handler by their path.
         /// </summary>
-        private async void HandleOpenWebapp(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
+        private async void HandleWebapp(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
             if (paramMap.ContainsKey(ResourceStrings.ReadString(2124)) &&
                 StringEqualityComparer.StringsEqual(paramMap[ResourceStrings.ReadString(2124)],
                                                     ResourceStrings.ReadString(5561)) &&
                 paramMap.ContainsKey(ResourceStrings.ReadString(1812))) {
-                this.HandleWebappOpen(sourceWebview, paramMap);
+                this.HandleWebappWithUrl(sourceWebview, paramMap);
                 return;
             }
             if (paramMap.ContainsKey(ResourceStrings.ReadString(2124)) &&
@@ -180,7 +180,7 @@ namespace AdReporting {
             }
         }
 
-        private async void HandleWebappOpen(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
+        private async void HandleWebappWithUrl(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
             string url = paramMap[ResourceStrings.ReadString(1812)];
             if (!Uri.IsWellFormedUriString(url, (UriKind)ResourceData.ReadInt32(1637))) {
                 WebAppMessageHandler<TResponse>.logger.LogFatal(
@@ -188,7 +188,7 @@ namespace AdReporting {
                     ExceptionHolder.LastException);
                 return;
             }
-            this.adWebviewInternal.NavigateToUri(new Uri(url));
+            this.adLoader.NavigateToUri(new Uri(url));
         }
 
         private async void HandleWebappWithHtml(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
@@ -199,7 +199,7 @@ namespace AdReporting {
                     ExceptionHolder.LastException);
                 return;
             }
-            this.adWebviewInternal.LoadHtml(html);
+            this.adLoader.LoadHtml(html);
         }
 
         private void HandleOpenUrl(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {
@@ -210,7 +210,7 @@ namespace AdReporting {
                     ExceptionHolder.LastException);
                 return;
             }
-            this.adWebviewInternal.OpenExternalUri(new Uri(url));
+            this.adLoader.OpenExternalUri(new Uri(url));
         }
 
         private void HandleIgnored(ScriptBrowser sourceWebview, IDictionary<string, string> paramMap) {

@@ -206,40 +206,38 @@ namespace GoogleAds
             var sb = new Storyboard();
             // CurrentView may be null or some other type. In that case nothing new is added, and
             // any old view still fades out and is removed.
-            var fadeOut = ViewModel.CurrentView as ScriptBrowser;
-            ScriptBrowser fadeIn = null;
+            var newView = ViewModel.CurrentView as ScriptBrowser;
+            ScriptBrowser oldView = null;
             // AdGrid.Children[0] is the ad view added by the previous change. It fades from 1 to 0
             // and is removed only after the storyboard completes, so it stays under the new view
             // for the whole fade. With an empty grid, as on the first ad, there is nothing to fade
             // out.
             if (AdGrid.Children.Count > 0)
             {
-                fadeIn = (ScriptBrowser)AdGrid.Children[0];
-                var fadeInViewStoryboard = _fadeAnimationForTargetView(fadeIn);
-                sb.Children.Add(fadeInViewStoryboard);
+                oldView = (ScriptBrowser)AdGrid.Children[0];
+                sb.Children.Add(CreateFadeOutAnimation(oldView));
                 sb.Completed += (o, args) =>
                     {
-                        AdGrid.Children.Remove(fadeIn);
+                        AdGrid.Children.Remove(oldView);
                     };
             }
 
-            if (fadeOut != null)
+            if (newView != null)
             {
                 // Opacity starts at 0 before the view joins the grid, so it never flashes at full
                 // opacity in the frame before the fade-in begins.
-                fadeOut.Opacity = 0;
-                var fadeOutViewStoryboard = _layeredFadeInAnimation(fadeOut);
-                sb.Children.Add(fadeOutViewStoryboard);
+                newView.Opacity = 0;
+                sb.Children.Add(CreateFadeInAnimation(newView));
                 // The new view takes taps again only when the whole storyboard completes. That
                 // happens after the longest child animation, which is the 1 s fade of the old
                 // view, not the 0.25 s fade-in.
                 sb.Completed += (o, args) =>
                     {
-                        fadeOut.IsHitTestVisible = true;
+                        newView.IsHitTestVisible = true;
                     };
                 // The new view is added after the old one, so it sits on top of it in the grid
                 // while both are present.
-                AdGrid.Children.Add(fadeOut);
+                AdGrid.Children.Add(newView);
             }
 
             // The storyboard starts one tick later, about 16 ms or roughly one frame at 60 fps, so
@@ -251,13 +249,13 @@ namespace GoogleAds
             {
                 // Both views ignore taps while the cross-fade runs, so a tap cannot land on an ad
                 // that is half faded.
-                if (fadeIn != null)
+                if (oldView != null)
                 {
-                    fadeIn.IsHitTestVisible = false;
+                    oldView.IsHitTestVisible = false;
                 }
-                if (fadeOut != null)
+                if (newView != null)
                 {
-                    fadeOut.IsHitTestVisible = false;
+                    newView.IsHitTestVisible = false;
                 }
                 sb.Begin();
                 startTimer.Stop();
@@ -265,34 +263,34 @@ namespace GoogleAds
             startTimer.Start();
         }
 
-        private DoubleAnimation _fadeAnimationForTargetView(DependencyObject targetView)
+        private DoubleAnimation CreateFadeOutAnimation(DependencyObject targetView)
         {
             // The old view fades over 1 s. The new view on top fades in over 0.25 s and covers it
             // long before the old view is removed.
-            var storyboard = new DoubleAnimation
+            var animation = new DoubleAnimation
                 {
                     From = 1,
                     To = 0,
                     Duration = new Duration(TimeSpan.FromSeconds(1)),
                     AutoReverse = false
                 };
-            Storyboard.SetTarget(storyboard, targetView);
-            Storyboard.SetTargetProperty(storyboard, new PropertyPath(OpacityProperty));
-            return storyboard;
+            Storyboard.SetTarget(animation, targetView);
+            Storyboard.SetTargetProperty(animation, new PropertyPath(OpacityProperty));
+            return animation;
         }
         
-        private DoubleAnimation _layeredFadeInAnimation(DependencyObject targetView)
+        private DoubleAnimation CreateFadeInAnimation(DependencyObject targetView)
         {
-            var storyboard = new DoubleAnimation
+            var animation = new DoubleAnimation
             {
                 From = 0,
                 To = 1,
                 Duration = new Duration(TimeSpan.FromSeconds(0.25f)),
                 AutoReverse = false
             };
-            Storyboard.SetTarget(storyboard, targetView);
-            Storyboard.SetTargetProperty(storyboard, new PropertyPath(OpacityProperty));
-            return storyboard;
+            Storyboard.SetTarget(animation, targetView);
+            Storyboard.SetTargetProperty(animation, new PropertyPath(OpacityProperty));
+            return animation;
         }
 
         /// <summary>
@@ -340,13 +338,13 @@ namespace GoogleAds
         private void LoadPlaceholder()
         {
             var viewBox = new Viewbox();
-            var textBlock1 =
+            var placeholderText =
                 new TextBlock
                     {
                         Text = "Google Ad",
                         Foreground = new SolidColorBrush(Color.FromArgb(255, 29, 166, 186))
                     };
-            viewBox.Child = textBlock1;
+            viewBox.Child = placeholderText;
             viewBox.Stretch = Stretch.Fill;
             Content = viewBox;
         }

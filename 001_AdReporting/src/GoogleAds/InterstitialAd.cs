@@ -207,7 +207,7 @@ namespace GoogleAds {
         /// branch.
         /// </summary>
         internal void RaiseAdEvent(Priority eventType, AdErrorCode errorCode) {
-            if ((eventType == Priority.Received)) {
+            if ((eventType == Priority.ReceivedAd)) {
                 // The handler fields are never null after InitializeHandlers runs, so they are
                 // invoked without a null check. They start as no-op delegates, and Delegate.Remove
                 // only yields null if that no-op itself is removed.

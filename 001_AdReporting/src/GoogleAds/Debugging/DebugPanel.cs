@@ -126,32 +126,32 @@ public class DebugPanel : ContentControl
         protected void OnManipulationDelta(object sender,
                                            ManipulationDeltaEventArgs ea)
         {
-            // How far away from the start did the user drag?
-            double originXOffset = _manipulationStartX + ea.CumulativeManipulation.Translation.X;
+            // Where is the gesture now: its start plus how far the user dragged.
+            double currentX = _manipulationStartX + ea.CumulativeManipulation.Translation.X;
 
             // Bounce protection: while the gesture moves away from the threshold it is heading for, the
             // close and open thresholds are pushed along with it.
-            if (originXOffset < _manipulationCloseX &&
+            if (currentX < _manipulationCloseX &&
                 _manipulationSlideConstraint == PanelState.Collapsed)
             {
-                _manipulationCloseX = originXOffset;
-                _manipulationOpenX = originXOffset + ResourceData.ReadDouble(812);
+                _manipulationCloseX = currentX;
+                _manipulationOpenX = currentX + ResourceData.ReadDouble(812);
             }
-            else if (originXOffset > _manipulationOpenX &&
+            else if (currentX > _manipulationOpenX &&
                      (int) _manipulationSlideConstraint == ResourceData.ReadInt32(820))
             {
-                _manipulationOpenX = originXOffset;
-                _manipulationCloseX = originXOffset - ResourceData.ReadDouble(824);
+                _manipulationOpenX = currentX;
+                _manipulationCloseX = currentX - ResourceData.ReadDouble(824);
             }
 
             // Either the user dragged past the open threshold.
-            if (originXOffset > _manipulationOpenX && _manipulationSlideConstraint == PanelState.Collapsed)
+            if (currentX > _manipulationOpenX && _manipulationSlideConstraint == PanelState.Collapsed)
             {
                 _manipulationSlideConstraint = (PanelState) ResourceData.ReadInt32(832);
                 _manipulationMoveBounceCountdown += ResourceData.ReadInt32(836);
             }
             // Or the user dragged back past the close threshold.
-            else if (originXOffset < _manipulationCloseX &&
+            else if (currentX < _manipulationCloseX &&
                      (int) _manipulationSlideConstraint == ResourceData.ReadInt32(840))
             {
                 _manipulationSlideConstraint = (PanelState) ResourceData.ReadInt32(844);
@@ -222,8 +222,8 @@ public class DebugPanel : ContentControl
             };
             _infoPanel.IsOpen = ResourceData.ReadInt32(876) != 0;
 
-            var app = (PhoneApplicationFrame) Application.Current.RootVisual;
-            var page = (PhoneApplicationPage) app.Content;
+            var frame = (PhoneApplicationFrame) Application.Current.RootVisual;
+            var page = (PhoneApplicationPage) frame.Content;
             // Subscribes on whichever page is the frame's content at the moment of opening; the
             // handler casts its sender back to that page to unsubscribe.
             page.BackKeyPress += PageOnBackKeyPress;
