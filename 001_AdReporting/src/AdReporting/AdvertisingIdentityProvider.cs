@@ -18,8 +18,8 @@ namespace AdReporting
         private const string platform = "windows_admob";
         private const string anid = "ANID2";
         private const string deviceUniqueId = "DeviceUniqueId";
-        private const int guidByteLength = 32;
-        private const int anidMinLength = 2;
+        private const int guidHexLength = 32;
+        private const int anidPrefixLength = 2;
 
         #endregion Constants
 
@@ -170,7 +170,7 @@ namespace AdReporting
             {
                 var userId = Guid.NewGuid();
                 // Format "N" gives 32 hex digits with no hyphens, for example
-                // "0f8fad5bd9cb469fa16570867728950e". This matches guidByteLength.
+                // "0f8fad5bd9cb469fa16570867728950e". This matches guidHexLength.
                 identifier = userId.ToString("N");
                 appSettings[applicationId] = identifier; // Save Userfile id to UserIsolatedStorage
             }
@@ -270,9 +270,9 @@ namespace AdReporting
                 if (anidObj != null)
                 {
                     // An ANID reads "A=<32 hex digits>&E=...&W=...": the id follows the "A=" prefix.
-                    if (anidObj.ToString().Length >= anidMinLength + guidByteLength)
+                    if (anidObj.ToString().Length >= anidPrefixLength + guidHexLength)
                     {
-                        identifier = anidObj.ToString().Substring(anidMinLength, guidByteLength);
+                        identifier = anidObj.ToString().Substring(anidPrefixLength, guidHexLength);
                         return true;
                     }
                 }
