@@ -71,8 +71,8 @@ namespace AdReporting
         /// </summary>
         public static unsafe long ReportAdBridge(long instance, long* args)
         {
-            AdReportClient _this = (AdReportClient)WinRTBridge.GCHandledObjects.GCHandleToObject(instance);
-            _this.ReportAd(Marshal.PtrToStringUni(*(IntPtr*)args));
+            AdReportClient client = (AdReportClient)WinRTBridge.GCHandledObjects.GCHandleToObject(instance);
+            client.ReportAd(Marshal.PtrToStringUni(*(IntPtr*)args));
             return -1;
         }
     }

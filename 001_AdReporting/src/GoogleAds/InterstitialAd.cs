@@ -260,34 +260,34 @@ namespace GoogleAds {
         /// cannot learn the outcome from it.
         /// </summary>
         public unsafe static long SubscribeDismissingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
             // Goes through the public add accessor, so the same retry loop and duplicate rules
             // apply.
-            instance2.DismissingOverlay += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            target.DismissingOverlay += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long SubscribeFailedToReceiveAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.FailedToReceiveAd += ((global::System.EventHandler<global::GoogleAds.AdErrorEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.FailedToReceiveAd += ((global::System.EventHandler<global::GoogleAds.AdErrorEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long SubscribeLeavingApplication(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.LeavingApplication += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.LeavingApplication += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long SubscribeReceivedAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.ReceivedAd += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.ReceivedAd += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long SubscribeShowingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.ShowingOverlay += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.ShowingOverlay += ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
@@ -325,10 +325,10 @@ namespace GoogleAds {
         /// The instance handle must refer to an InterstitialAd or the cast throws.
         /// </summary>
         public unsafe static long InvokeRaiseAdEvent(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
             // The bridge passes enum values as raw integers, so an out-of-range Priority still
             // reaches RaiseAdEvent and lands on the failure branch.
-            instance2.RaiseAdEvent(((global::AdReporting.Priority)(*((int*)(&args[0])))), ((global::GoogleAds.AdErrorCode)(*((int*)(&args[1])))));
+            target.RaiseAdEvent(((global::AdReporting.Priority)(*((int*)(&args[0])))), ((global::GoogleAds.AdErrorCode)(*((int*)(&args[1])))));
             return -1;
         }
         
@@ -337,8 +337,8 @@ namespace GoogleAds {
         /// existing subscriber.
         /// </summary>
         public unsafe static long InvokeInitializeHandlers(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.InitializeHandlers();
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.InitializeHandlers();
             return -1;
         }
         
@@ -347,8 +347,8 @@ namespace GoogleAds {
         /// the wrong type makes the cast throw.
         /// </summary>
         public unsafe static long InvokeAttachListeners(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.AttachListeners(((global::AdReporting.ScriptBrowser)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::AdReporting.RequestOptions)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.AttachListeners(((global::AdReporting.ScriptBrowser)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))), ((global::AdReporting.RequestOptions)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[1]))));
             return -1;
         }
         
@@ -356,8 +356,8 @@ namespace GoogleAds {
         /// args[0] must resolve to an AdRequest. It is then modified as described in LoadAd.
         /// </summary>
         public unsafe static long InvokeLoadAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.LoadAd(((global::GoogleAds.AdRequest)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.LoadAd(((global::GoogleAds.AdRequest)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0]))));
             return -1;
         }
         
@@ -366,38 +366,38 @@ namespace GoogleAds {
         /// resolves to the same delegate that was added.
         /// </summary>
         public unsafe static long UnsubscribeDismissingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.DismissingOverlay -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.DismissingOverlay -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long UnsubscribeFailedToReceiveAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.FailedToReceiveAd -= ((global::System.EventHandler<global::GoogleAds.AdErrorEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.FailedToReceiveAd -= ((global::System.EventHandler<global::GoogleAds.AdErrorEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long UnsubscribeLeavingApplication(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.LeavingApplication -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.LeavingApplication -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long UnsubscribeReceivedAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.ReceivedAd -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.ReceivedAd -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long UnsubscribeShowingOverlay(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.ShowingOverlay -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.ShowingOverlay -= ((global::System.EventHandler<global::GoogleAds.AdEventArgs>)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(args[0])));
             return -1;
         }
         
         public unsafe static long InvokeShowAd(long instance, long* args) {
-            global::GoogleAds.InterstitialAd instance2 = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
-            instance2.ShowAd();
+            global::GoogleAds.InterstitialAd target = ((global::GoogleAds.InterstitialAd)(global::WinRTBridge.GCHandledObjects.GCHandleToObject(instance)));
+            target.ShowAd();
             return -1;
         }
     }
